@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+
+
+public class NotificationManager : MonoBehaviour {
+    public DataManager dataManager;
+
+    public void Initialize (string oneSignalId) {
+    }
+}
