@@ -1,0 +1,71 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): the listener, controller, extension and module interfaces, and the enums the scripts name.
+using System;
+
+namespace UnityEngine.Purchasing
+{
+	public enum ProductType
+	{
+		Consumable,
+		NonConsumable,
+		Subscription
+	}
+
+	public enum PurchaseProcessingResult
+	{
+		Complete,
+		Pending
+	}
+
+	public enum PurchaseFailureReason
+	{
+		PurchasingUnavailable,
+		ExistingPurchasePending,
+		ProductUnavailable,
+		SignatureInvalid,
+		UserCancelled,
+		PaymentDeclined,
+		DuplicateTransaction,
+		Unknown
+	}
+
+	public enum InitializationFailureReason
+	{
+		PurchasingUnavailable,
+		NoProductsAvailable,
+		AppNotKnown
+	}
+
+	public interface IStoreListener
+	{
+		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+		void OnInitializeFailed(InitializationFailureReason error);
+		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+		void OnPurchaseFailed(Product i, PurchaseFailureReason p);
+	}
+
+	public interface IStoreController
+	{
+		ProductCollection products { get; }
+		void InitiatePurchase(Product product);
+	}
+
+	public interface IExtensionProvider
+	{
+		T GetExtension<T>();
+	}
+
+	public interface IAppleExtensions
+	{
+		void RestoreTransactions(Action<bool> callback);
+	}
+
+	public interface IAppleConfiguration
+	{
+		string appReceipt { get; }
+		bool canMakePayments { get; }
+	}
+
+	public interface IPurchasingModule
+	{
+	}
+}
