@@ -52,20 +52,13 @@ namespace UnityEngine
 		public void Set<T>(string fieldName, T value) => Result<object>(fieldName + " = " + Args(new object[] { value }), fieldName);
 		public void SetStatic<T>(string fieldName, T value) => Result<object>(fieldName + " = " + Args(new object[] { value }), fieldName);
 
-		public void Dispose()
-		{
-		}
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) : base(className, true)
-		{
-		}
-
-		internal AndroidJavaClass(string className, bool quiet) : base(className, true)
-		{
-		}
+		public AndroidJavaClass(string className) : base(className, true) { }
+		internal AndroidJavaClass(string className, bool quiet) : base(className, true) { }
 	}
 
 	// Java calls into the proxy land on the C# method of the same name (private ones too).

@@ -18,9 +18,7 @@ namespace UnityEngine
 		public static Color contentColor { get; set; } = Color.white;
 		public static Color backgroundColor { get; set; } = Color.white;
 
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode = ScaleMode.StretchToFill)
-		{
-		}
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode = ScaleMode.StretchToFill) { }
 
 		public static void Label(Rect position, string text)
 		{
@@ -47,28 +45,11 @@ namespace UnityEngine
 		public static GUILayoutOption Width(float width) => new GUILayoutOption();
 		public static GUILayoutOption Height(float height) => new GUILayoutOption();
 
-		public static void BeginHorizontal(params GUILayoutOption[] options)
-		{
-		}
-
-		public static void EndHorizontal()
-		{
-		}
-
-		public static void BeginVertical(params GUILayoutOption[] options)
-		{
-		}
-
-		public static void EndVertical()
-		{
-		}
-
-		public static void Space(float pixels)
-		{
-		}
-
-		public static void FlexibleSpace()
-		{
-		}
+		public static void BeginHorizontal(params GUILayoutOption[] options) { }
+		public static void EndHorizontal() { }
+		public static void BeginVertical(params GUILayoutOption[] options) { }
+		public static void EndVertical() { }
+		public static void Space(float pixels) { }
+		public static void FlexibleSpace() { }
 	}
 }

@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine's maths types: Vector2/3/4, Quaternion, Matrix4x4, Color, Rect, Bounds, Mathf, Random (left-handed, Unity's conventions).
 using System;
 using System.Globalization;
+using System.Linq;
+using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
@@ -8,11 +10,7 @@ namespace UnityEngine
 	{
 		public float x, y;
 
-		public Vector2(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-		}
+		public Vector2(float x, float y) => (this.x, this.y) = (x, y);
 
 		public static Vector2 zero => new Vector2(0, 0);
 		public static Vector2 one => new Vector2(1, 1);
@@ -29,19 +27,9 @@ namespace UnityEngine
 
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => MathF.Sqrt(sqrMagnitude);
-		public Vector2 normalized
-		{
-			get
-			{
-				float m = magnitude;
-				return m > 1e-5f ? this / m : zero;
-			}
-		}
+		public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
-		public void Normalize()
-		{
-			this = normalized;
-		}
+		public void Normalize() => this = normalized;
 
 		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
@@ -49,12 +37,7 @@ namespace UnityEngine
 		public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) => new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
 		public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
 
-		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDelta)
-		{
-			Vector2 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
-		}
+		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDelta) => Vector4.Toward(current, target, maxDelta);
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -77,16 +60,8 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 
-		public Vector3(float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
-
-		public Vector3(float x, float y) : this(x, y, 0)
-		{
-		}
+		public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
+		public Vector3(float x, float y) => (this.x, this.y, z) = (x, y, 0);
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
@@ -100,37 +75,16 @@ namespace UnityEngine
 		public float this[int i]
 		{
 			get { return i == 0 ? x : i == 1 ? y : i == 2 ? z : throw new IndexOutOfRangeException(); }
-			set
-			{
-				if (i == 0) x = value;
-				else if (i == 1) y = value;
-				else if (i == 2) z = value;
-				else throw new IndexOutOfRangeException();
-			}
+			set { if (i == 0) x = value; else if (i == 1) y = value; else if (i == 2) z = value; else throw new IndexOutOfRangeException(); }
 		}
 
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => MathF.Sqrt(sqrMagnitude);
-		public Vector3 normalized
-		{
-			get
-			{
-				float m = magnitude;
-				return m > 1e-5f ? this / m : zero;
-			}
-		}
+		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
-		public void Normalize()
-		{
-			this = normalized;
-		}
+		public void Normalize() => this = normalized;
 
-		public void Set(float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
+		public void Set(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
@@ -145,12 +99,7 @@ namespace UnityEngine
 			return d < 1e-15f ? 0 : MathF.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg;
 		}
 
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
-		}
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta) => Vector4.Toward(current, target, maxDelta);
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -170,13 +119,7 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 
-		public Vector4(float x, float y, float z, float w)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
+		public Vector4(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
 
 		public static Vector4 zero => new Vector4(0, 0, 0, 0);
 		public static Vector4 one => new Vector4(1, 1, 1, 1);
@@ -184,31 +127,14 @@ namespace UnityEngine
 		public float this[int i]
 		{
 			get { return i == 0 ? x : i == 1 ? y : i == 2 ? z : i == 3 ? w : throw new IndexOutOfRangeException(); }
-			set
-			{
-				if (i == 0) x = value;
-				else if (i == 1) y = value;
-				else if (i == 2) z = value;
-				else if (i == 3) w = value;
-				else throw new IndexOutOfRangeException();
-			}
+			set { if (i == 0) x = value; else if (i == 1) y = value; else if (i == 2) z = value; else if (i == 3) w = value; else throw new IndexOutOfRangeException(); }
 		}
 
 		public float sqrMagnitude => x * x + y * y + z * z + w * w;
 		public float magnitude => MathF.Sqrt(sqrMagnitude);
-		public Vector4 normalized
-		{
-			get
-			{
-				float m = magnitude;
-				return m > 1e-5f ? this / m : zero;
-			}
-		}
+		public Vector4 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
-		public void Normalize()
-		{
-			this = normalized;
-		}
+		public void Normalize() => this = normalized;
 
 		public static float Dot(Vector4 a, Vector4 b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		public static float Distance(Vector4 a, Vector4 b) => (a - b).magnitude;
@@ -216,11 +142,12 @@ namespace UnityEngine
 		public static Vector4 LerpUnclamped(Vector4 a, Vector4 b, float t) => a + (b - a) * t;
 		public static Vector4 Scale(Vector4 a, Vector4 b) => new Vector4(a.x * b.x, a.y * b.y, a.z * b.z, a.w * b.w);
 
-		public static Vector4 MoveTowards(Vector4 current, Vector4 target, float maxDelta)
+		public static Vector4 MoveTowards(Vector4 current, Vector4 target, float maxDelta) => Vector4.Toward(current, target, maxDelta);
+
+		internal static Vector4 Toward(Vector4 current, Vector4 target, float maxDelta)
 		{
-			Vector4 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
+			float m = (target - current).magnitude;
+			return m <= maxDelta || m == 0 ? target : current + (target - current) / m * maxDelta;
 		}
 
 		public static Vector4 operator +(Vector4 a, Vector4 b) => new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w);
@@ -245,23 +172,11 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 
-		public Quaternion(float x, float y, float z, float w)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
+		public Quaternion(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
 
 		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-		public void Set(float x, float y, float z, float w)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
+		public void Set(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
 
 		public Quaternion normalized
 		{
@@ -288,10 +203,7 @@ namespace UnityEngine
 				double ey = Math.Atan2((m00 * sz + m01 * cz) * sx + m02 * cx, m00 * cz - m01 * sz);
 				return new Vector3(Wrap360(ex), Wrap360(ey), Wrap360(ez));
 			}
-			set
-			{
-				this = Euler(value);
-			}
+			set { this = Euler(value); }
 		}
 
 		static float Wrap360(double rad)
@@ -304,11 +216,7 @@ namespace UnityEngine
 			return d >= 359.9999 ? 0 : (float)d;
 		}
 
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		}
-
+		public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -437,31 +345,11 @@ namespace UnityEngine
 		public static Matrix4x4 zero => new Matrix4x4();
 		public static Matrix4x4 identity => new Matrix4x4(new Vector4(1, 0, 0, 0), new Vector4(0, 1, 0, 0), new Vector4(0, 0, 1, 0), new Vector4(0, 0, 0, 1));
 
-		// Column-major index (row + column * 4), as Unity's.
+		// Column-major index (row + column * 4), as Unity's: the fields are declared in that order.
 		public float this[int i]
 		{
-			get
-			{
-				switch (i)
-				{
-					case 0: return m00; case 1: return m10; case 2: return m20; case 3: return m30;
-					case 4: return m01; case 5: return m11; case 6: return m21; case 7: return m31;
-					case 8: return m02; case 9: return m12; case 10: return m22; case 11: return m32;
-					case 12: return m03; case 13: return m13; case 14: return m23; case 15: return m33;
-					default: throw new IndexOutOfRangeException();
-				}
-			}
-			set
-			{
-				switch (i)
-				{
-					case 0: m00 = value; break; case 1: m10 = value; break; case 2: m20 = value; break; case 3: m30 = value; break;
-					case 4: m01 = value; break; case 5: m11 = value; break; case 6: m21 = value; break; case 7: m31 = value; break;
-					case 8: m02 = value; break; case 9: m12 = value; break; case 10: m22 = value; break; case 11: m32 = value; break;
-					case 12: m03 = value; break; case 13: m13 = value; break; case 14: m23 = value; break; case 15: m33 = value; break;
-					default: throw new IndexOutOfRangeException();
-				}
-			}
+			get { return MemoryMarshal.CreateSpan(ref m00, 16)[i]; }
+			set { MemoryMarshal.CreateSpan(ref m00, 16)[i] = value; }
 		}
 
 		public float this[int row, int column]
@@ -473,22 +361,6 @@ namespace UnityEngine
 		public Vector4 GetColumn(int c) => new Vector4(this[0, c], this[1, c], this[2, c], this[3, c]);
 		public Vector4 GetRow(int r) => new Vector4(this[r, 0], this[r, 1], this[r, 2], this[r, 3]);
 
-		public void SetColumn(int c, Vector4 v)
-		{
-			for (int r = 0; r < 4; r++)
-			{
-				this[r, c] = v[r];
-			}
-		}
-
-		public void SetRow(int r, Vector4 v)
-		{
-			for (int c = 0; c < 4; c++)
-			{
-				this[r, c] = v[c];
-			}
-		}
-
 		public static Matrix4x4 Rotate(Quaternion q)
 		{
 			float x = q.x, y = q.y, z = q.z, w = q.w;
@@ -499,23 +371,8 @@ namespace UnityEngine
 			return m;
 		}
 
-		public static Matrix4x4 Scale(Vector3 s)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = s.x;
-			m.m11 = s.y;
-			m.m22 = s.z;
-			return m;
-		}
-
-		public static Matrix4x4 Translate(Vector3 p)
-		{
-			Matrix4x4 m = identity;
-			m.m03 = p.x;
-			m.m13 = p.y;
-			m.m23 = p.z;
-			return m;
-		}
+		public static Matrix4x4 Scale(Vector3 s) => TRS(Vector3.zero, Quaternion.identity, s);
+		public static Matrix4x4 Translate(Vector3 p) => TRS(p, Quaternion.identity, Vector3.one);
 
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
@@ -634,17 +491,8 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 
-		public Color(float r, float g, float b, float a)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
-
-		public Color(float r, float g, float b) : this(r, g, b, 1)
-		{
-		}
+		public Color(float r, float g, float b, float a) => (this.r, this.g, this.b, this.a) = (r, g, b, a);
+		public Color(float r, float g, float b) => (this.r, this.g, this.b, a) = (r, g, b, 1);
 
 		public static Color white => new Color(1, 1, 1, 1);
 		public static Color black => new Color(0, 0, 0, 1);
@@ -681,49 +529,14 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 
-		public Rect(float x, float y, float width, float height)
-		{
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
-		}
+		public Rect(float x, float y, float width, float height) => (this.x, this.y, this.width, this.height) = (x, y, width, height);
 
-		public float xMin
-		{
-			get { return x; }
-			set { width += x - value; x = value; }
-		}
-
-		public float yMin
-		{
-			get { return y; }
-			set { height += y - value; y = value; }
-		}
-
-		public float xMax
-		{
-			get { return x + width; }
-			set { width = value - x; }
-		}
-
-		public float yMax
-		{
-			get { return y + height; }
-			set { height = value - y; }
-		}
-
-		public Vector2 position
-		{
-			get { return new Vector2(x, y); }
-			set { x = value.x; y = value.y; }
-		}
-
-		public Vector2 size
-		{
-			get { return new Vector2(width, height); }
-			set { width = value.x; height = value.y; }
-		}
+		public float xMin { get { return x; } set { width += x - value; x = value; } }
+		public float yMin { get { return y; } set { height += y - value; y = value; } }
+		public float xMax { get { return x + width; } set { width = value - x; } }
+		public float yMax { get { return y + height; } set { height = value - y; } }
+		public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
+		public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
 
 		public Vector2 center => new Vector2(x + width / 2, y + height / 2);
 
@@ -742,23 +555,9 @@ namespace UnityEngine
 			extents = size * 0.5f;
 		}
 
-		public Vector3 size
-		{
-			get { return extents * 2; }
-			set { extents = value * 0.5f; }
-		}
-
-		public Vector3 min
-		{
-			get { return center - extents; }
-			set { SetMinMax(value, max); }
-		}
-
-		public Vector3 max
-		{
-			get { return center + extents; }
-			set { SetMinMax(min, value); }
-		}
+		public Vector3 size { get { return extents * 2; } set { extents = value * 0.5f; } }
+		public Vector3 min { get { return center - extents; } set { SetMinMax(value, max); } }
+		public Vector3 max { get { return center + extents; } set { SetMinMax(min, value); } }
 
 		public void SetMinMax(Vector3 min, Vector3 max)
 		{
@@ -818,61 +617,13 @@ namespace UnityEngine
 		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
 
-		public static float Min(params float[] v)
-		{
-			if (v.Length == 0)
-			{
-				return 0;
-			}
-			float m = v[0];
-			foreach (float f in v)
-			{
-				m = f < m ? f : m;
-			}
-			return m;
-		}
+		public static float Min(params float[] v) => v.Length == 0 ? 0 : v.Min();
 
-		public static int Min(params int[] v)
-		{
-			if (v.Length == 0)
-			{
-				return 0;
-			}
-			int m = v[0];
-			foreach (int f in v)
-			{
-				m = f < m ? f : m;
-			}
-			return m;
-		}
+		public static int Min(params int[] v) => v.Length == 0 ? 0 : v.Min();
 
-		public static float Max(params float[] v)
-		{
-			if (v.Length == 0)
-			{
-				return 0;
-			}
-			float m = v[0];
-			foreach (float f in v)
-			{
-				m = f > m ? f : m;
-			}
-			return m;
-		}
+		public static float Max(params float[] v) => v.Length == 0 ? 0 : v.Max();
 
-		public static int Max(params int[] v)
-		{
-			if (v.Length == 0)
-			{
-				return 0;
-			}
-			int m = v[0];
-			foreach (int f in v)
-			{
-				m = f > m ? f : m;
-			}
-			return m;
-		}
+		public static int Max(params int[] v) => v.Length == 0 ? 0 : v.Max();
 
 		public static float Pow(float f, float p) => MathF.Pow(f, p);
 		public static float Exp(float p) => MathF.Exp(p);
@@ -931,47 +682,19 @@ namespace UnityEngine
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 		public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
 
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1)
-					{
-						return v;
-					}
-				}
-			}
-		}
+		public static Vector2 insideUnitCircle => (Vector2)InsideUnit(2);
+		public static Vector3 insideUnitSphere => InsideUnit(3);
+		public static Vector3 onUnitSphere => InsideUnit(3, 1e-4f).normalized;
 
-		public static Vector2 insideUnitCircle
+		// Rejection sampling in the unit cube (or square, with z = 0).
+		static Vector3 InsideUnit(int dims, float minSqr = 0)
 		{
-			get
+			while (true)
 			{
-				while (true)
+				Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), dims == 3 ? Range(-1f, 1f) : 0);
+				if (v.sqrMagnitude <= 1 && v.sqrMagnitude >= minSqr)
 				{
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1)
-					{
-						return v;
-					}
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = insideUnitSphere;
-					if (v.sqrMagnitude > 1e-4f)
-					{
-						return v.normalized;
-					}
+					return v;
 				}
 			}
 		}

@@ -10,11 +10,7 @@ namespace UnityEngine
 		// Length in seconds; 0 = unknown (a one-shot source then plays until stopped).
 		[SerializeField] float clipLength;
 
-		public float length
-		{
-			get { return clipLength; }
-			set { clipLength = value; }
-		}
+		public float length { get { return clipLength; } set { clipLength = value; } }
 	}
 
 	public static class AudioListener
@@ -31,17 +27,8 @@ namespace UnityEngine
 		[NonSerialized] bool playing, paused;
 		[NonSerialized] float startedAt;
 
-		public float volume
-		{
-			get { return sourceVolume; }
-			set { sourceVolume = Mathf.Clamp01(value); }
-		}
-
-		public float pitch
-		{
-			get { return sourcePitch; }
-			set { sourcePitch = value; }
-		}
+		public float volume { get { return sourceVolume; } set { sourceVolume = Mathf.Clamp01(value); } }
+		public float pitch { get { return sourcePitch; } set { sourcePitch = value; } }
 
 		public float time
 		{
@@ -168,8 +155,6 @@ namespace UnityEngine
 			playing = false;
 		}
 
-		public void Clear(bool withChildren = true)
-		{
-		}
+		public void Clear(bool withChildren = true) { }
 	}
 }

@@ -25,9 +25,7 @@ namespace UnityEngine
 		[SerializeField] TextureFormat textureFormat;
 		[SerializeField] Color[] pixels;
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
-		{
-		}
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
 		// A new texture is blank white, the placeholder look of the scenes' art.
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
@@ -39,17 +37,8 @@ namespace UnityEngine
 			Array.Fill(pixels, Color.white);
 		}
 
-		public override int width
-		{
-			get { return w; }
-			set { }
-		}
-
-		public override int height
-		{
-			get { return h; }
-			set { }
-		}
+		public override int width { get { return w; } set { } }
+		public override int height { get { return h; } set { } }
 
 		public TextureFormat format => textureFormat;
 
@@ -95,13 +84,8 @@ namespace UnityEngine
 			}
 		}
 
-		public void Apply()
-		{
-		}
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false)
-		{
-		}
+		public void Apply() { }
+		public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
 
 		public byte[] EncodeToPNG()
 		{
@@ -225,9 +209,7 @@ namespace UnityEngine
 		Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 		[NonSerialized] internal Renderer owner;
 
-		public Material()
-		{
-		}
+		public Material() { }
 
 		public Material(Shader shader)
 		{
@@ -245,35 +227,11 @@ namespace UnityEngine
 			scales = new Dictionary<string, Vector2>(source.scales);
 		}
 
-		public Shader shader
-		{
-			get { return materialShader; }
-			set { materialShader = value; }
-		}
-
-		public Color color
-		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
-		}
-
-		public Texture mainTexture
-		{
-			get { return GetTexture("_MainTex"); }
-			set { SetTexture("_MainTex", value); }
-		}
-
-		public Vector2 mainTextureOffset
-		{
-			get { return GetTextureOffset("_MainTex"); }
-			set { SetTextureOffset("_MainTex", value); }
-		}
-
-		public Vector2 mainTextureScale
-		{
-			get { return GetTextureScale("_MainTex"); }
-			set { SetTextureScale("_MainTex", value); }
-		}
+		public Shader shader { get { return materialShader; } set { materialShader = value; } }
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		// An unset colour reads white, an unset float 0, an unset scale (1, 1).
 		public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : Color.white;
@@ -314,17 +272,8 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3[] normals
-		{
-			get { return (Vector3[])meshNormals.Clone(); }
-			set { meshNormals = (Vector3[])value.Clone(); }
-		}
-
-		public Vector2[] uv
-		{
-			get { return (Vector2[])meshUv.Clone(); }
-			set { meshUv = (Vector2[])value.Clone(); }
-		}
+		public Vector3[] normals { get { return (Vector3[])meshNormals.Clone(); } set { meshNormals = (Vector3[])value.Clone(); } }
+		public Vector2[] uv { get { return (Vector2[])meshUv.Clone(); } set { meshUv = (Vector2[])value.Clone(); } }
 
 		public int[] triangles
 		{
@@ -338,11 +287,7 @@ namespace UnityEngine
 
 		public int vertexCount => meshVertices.Length;
 
-		public Bounds bounds
-		{
-			get { return meshBounds; }
-			set { meshBounds = value; }
-		}
+		public Bounds bounds { get { return meshBounds; } set { meshBounds = value; } }
 
 		public void RecalculateBounds()
 		{
@@ -393,11 +338,7 @@ namespace UnityEngine
 		[SerializeField] Mesh filterMesh;
 		[NonSerialized] Mesh ownMesh;
 
-		public Mesh sharedMesh
-		{
-			get { return filterMesh; }
-			set { filterMesh = value; }
-		}
+		public Mesh sharedMesh { get { return filterMesh; } set { filterMesh = value; } }
 
 		// The first read makes the filter's own copy of the shared mesh, as Unity does.
 		public Mesh mesh
@@ -419,11 +360,7 @@ namespace UnityEngine
 		[SerializeField] bool rendererEnabled = true;
 		[SerializeField] Material[] rendererMaterials = new Material[0];
 
-		public bool enabled
-		{
-			get { return rendererEnabled; }
-			set { rendererEnabled = value; }
-		}
+		public bool enabled { get { return rendererEnabled; } set { rendererEnabled = value; } }
 
 		public Material sharedMaterial
 		{
@@ -436,11 +373,7 @@ namespace UnityEngine
 			}
 		}
 
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])rendererMaterials.Clone(); }
-			set { rendererMaterials = value != null ? (Material[])value.Clone() : new Material[0]; }
-		}
+		public Material[] sharedMaterials { get { return (Material[])rendererMaterials.Clone(); } set { rendererMaterials = value != null ? (Material[])value.Clone() : new Material[0]; } }
 
 		// On first read the renderer gets its own copy of its shared material.
 		public Material material
@@ -525,11 +458,7 @@ namespace UnityEngine
 	{
 		[SerializeField] Mesh skinnedMesh;
 
-		public Mesh sharedMesh
-		{
-			get { return skinnedMesh; }
-			set { skinnedMesh = value; }
-		}
+		public Mesh sharedMesh { get { return skinnedMesh; } set { skinnedMesh = value; } }
 
 		protected override Mesh BoundsMesh => skinnedMesh ?? base.BoundsMesh;
 	}
@@ -557,41 +486,12 @@ namespace UnityEngine
 			}
 		}
 
-		public float fieldOfView
-		{
-			get { return fov; }
-			set { fov = value; }
-		}
-
-		public float nearClipPlane
-		{
-			get { return near; }
-			set { near = value; }
-		}
-
-		public float farClipPlane
-		{
-			get { return far; }
-			set { far = value; }
-		}
-
-		public bool orthographic
-		{
-			get { return ortho; }
-			set { ortho = value; }
-		}
-
-		public float orthographicSize
-		{
-			get { return orthoSize; }
-			set { orthoSize = value; }
-		}
-
-		public Color backgroundColor
-		{
-			get { return background; }
-			set { background = value; }
-		}
+		public float fieldOfView { get { return fov; } set { fov = value; } }
+		public float nearClipPlane { get { return near; } set { near = value; } }
+		public float farClipPlane { get { return far; } set { far = value; } }
+		public bool orthographic { get { return ortho; } set { ortho = value; } }
+		public float orthographicSize { get { return orthoSize; } set { orthoSize = value; } }
+		public Color backgroundColor { get { return background; } set { background = value; } }
 
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;
@@ -695,12 +595,7 @@ namespace UnityEngine
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 		public static Color color { get; set; } = Color.white;
 
-		public static void DrawWireCube(Vector3 center, Vector3 size)
-		{
-		}
-
-		public static void DrawLine(Vector3 from, Vector3 to)
-		{
-		}
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 }
