@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
 using DG.Tweening;
 
 public class BGMPlayer : MonoBehaviour

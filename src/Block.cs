@@ -227,7 +227,7 @@ public class Block : MonoBehaviour
         return scale / (SizeGuide.transform.localScale.x);
     }
 
-    public bool CheckFitting(Block insertingBlock, float threshold, float duration)
+    public bool CheckFitting(Block insertingBlock, float threshold, float duration = 0)
     {
         return GetDiffer(insertingBlock, duration) < threshold;
     }

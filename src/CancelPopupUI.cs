@@ -2,11 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
-using GameLogicComponents;
 using System;
 using GaldaBex.MVC;
 using GaldaBex.Utils;
-using eDriven.Core.State;
 
 /// <summary>
 /// Confirmation popup that slides in from above with a fade, with confirm and cancel callbacks.

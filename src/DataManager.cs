@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Text;
 using UnityEngine;
-using GoogleMobileAds.Api;
 using CodeStage.AntiCheat.ObscuredTypes;
 using GaldaBex.MVC;
 

@@ -313,22 +313,22 @@ public class GameController : MonoBehaviour
     {
         float rotationSpeed = CalculatedRotationSpeed;
 
-        if (blockHolder.GetBlockRelatively(0).currentStatus == BlockStatus.Swinging)
+        if (blockHolder.GetBlockRelatively(0).currentStatus == BlockStatus.Active)
         {
             blockHolder.GetBlockRelatively(0).Movement(rotationSpeed);
         }
 
-        if (blockHolder.GetBlockRelatively(1).currentStatus == BlockStatus.Swinging)
+        if (blockHolder.GetBlockRelatively(1).currentStatus == BlockStatus.Active)
         {
             blockHolder.GetBlockRelatively(1).Movement(rotationSpeed);
         }
 
-        if (blockHolder.GetBlockRelatively(2).currentStatus == BlockStatus.Swinging)
+        if (blockHolder.GetBlockRelatively(2).currentStatus == BlockStatus.Active)
         {
             blockHolder.GetBlockRelatively(2).Movement(rotationSpeed * 0.8f);
         }
 
-        if (blockHolder.GetBlockRelatively(3).currentStatus == BlockStatus.Swinging)
+        if (blockHolder.GetBlockRelatively(3).currentStatus == BlockStatus.Active)
         {
             blockHolder.GetBlockRelatively(3).Movement(rotationSpeed * 0.6f);
         }

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 using GaldaBex.Utils;
 using DG.Tweening;
-using GaldaBex.Extensions;
 
 public class Loader : MonoBehaviour {
 	

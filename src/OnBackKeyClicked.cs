@@ -1,6 +1,4 @@
 using UnityEngine;
-using eDriven.Core.Managers;
-using eDriven.Gui.Windowing;
 using GaldaBex.MVC;
 using GaldaBex.Utils;
 #if UNITY_EDITOR

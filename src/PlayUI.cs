@@ -21,7 +21,7 @@ public class PlayUI : UIComponent
     /// </summary>
     public void Show()
     {
-        if (GameController.Instance.dataManager.gamePlayData.gamePlayMode == GamePlayMode.NORMAL)
+        if (GameController.Instance.dataManager.gamePlayData.gamePlayMode == GamePlayData.GamePlayMode.Normal)
         {
             bestScore.gameObject.SetActive(true);
             crown.gameObject.SetActive(true);
@@ -61,7 +61,7 @@ public class PlayUI : UIComponent
         currentScore.rectTransform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
         currentScore.rectTransform.DOScale(1f, 0.2f).SetEase(Ease.OutSine);
 
-        if (dataManager.gamePlayData.gamePlayMode == GamePlayMode.NORMAL)
+        if (dataManager.gamePlayData.gamePlayMode == GamePlayData.GamePlayMode.Normal)
         {
             currentScore.text = score.ToString();
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GaldaBex.Transitions;
 using DG.Tweening;
 
 /// <summary>

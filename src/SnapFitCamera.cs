@@ -1,6 +1,5 @@
 using UnityEngine;
 using GaldaBex.PostEffects;
-using GaldaBex.Transitions;
 using DG.Tweening;
 
 /// <summary>

@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The text screen: what `show` and `show scene` print in place of the picture.
+public static class TextScreen
+{
+	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+	public static void Show()
+	{
+		foreach (GameObject root in EngineHost.RootObjects.ToList())
+		{
+			Panels(root.transform, 1f);
+		}
+		if (EngineHost.GuiLabels != null && EngineHost.GuiLabels.Count > 0)
+		{
+			EngineHost.Print("[gui] labels: " + string.Join(" | ", EngineHost.GuiLabels));
+		}
+		if (EngineHost.GuiButtons != null && EngineHost.GuiButtons.Count > 0)
+		{
+			EngineHost.Print("[gui] buttons: " + string.Join(" | ", EngineHost.GuiButtons));
+		}
+		List<Component> live = SceneKit.LiveComponents();
+		int blocks = live.Count(c => c is Block && c.gameObject.activeInHierarchy);
+		int creatures = live.Count(c => c is Creature && c.gameObject.activeInHierarchy);
+		Camera cam = Camera.main;
+		string camera = cam == null ? "none" : V(cam.transform.position) + " fov " + F(cam.fieldOfView);
+		EngineHost.Print("[scene] blocks " + blocks + " creatures " + creatures + " camera " + camera);
+	}
+
+	// Walks the hierarchy; each active CanvasGroup with effective alpha above 0 is a panel.
+	static void Panels(Transform t, float alpha)
+	{
+		if (!t.gameObject.activeSelf)
+		{
+			return;
+		}
+		CanvasGroup group = t.GetComponent<CanvasGroup>();
+		if (group != null)
+		{
+			alpha *= group.alpha;
+			if (alpha > 0f)
+			{
+				EngineHost.Print("[panel] " + t.name);
+				Contents(t);
+			}
+		}
+		for (int i = 0; i < t.childCount; i++)
+		{
+			Panels(t.GetChild(i), alpha);
+		}
+	}
+
+	static void Contents(Transform t)
+	{
+		foreach (Component c in t.GetComponents<Component>())
+		{
+			TMPro.TextMeshProUGUI text = c as TMPro.TextMeshProUGUI;
+			Button button = c as Button;
+			if (text != null && text.enabled && text.color.a > 0f)
+			{
+				EngineHost.Print("  text " + t.name + ": \"" + (text.text ?? "").Replace("\n", "\\n") + "\"");
+			}
+			if (button != null && button.enabled && button.interactable)
+			{
+				EngineHost.Print("  button " + t.name);
+			}
+		}
+		for (int i = 0; i < t.childCount; i++)
+		{
+			Transform child = t.GetChild(i);
+			if (child.gameObject.activeSelf && child.GetComponent<CanvasGroup>() == null)
+			{
+				Contents(child);
+			}
+		}
+	}
+
+	public static void ShowScene()
+	{
+		foreach (Component c in SceneKit.LiveComponents())
+		{
+			if (!(c is Renderer || c is Camera) || !c.gameObject.activeInHierarchy
+				|| c.GetComponents<Component>().First(k => k is Renderer || k is Camera) != c)
+			{
+				continue;
+			}
+			Transform t = c.transform;
+			string line = EngineHost.PathOf(t) + " pos " + V(t.position) + " rot " + V(t.eulerAngles) + " scale " + V(t.lossyScale);
+			Renderer r = c.GetComponent<Renderer>();
+			if (r != null && r.sharedMaterial != null)
+			{
+				Color k = r.sharedMaterial.color;
+				line += " color (" + F(k.r) + ", " + F(k.g) + ", " + F(k.b) + ", " + F(k.a) + ")";
+			}
+			EngineHost.Print(line);
+		}
+	}
+
+	static string F(float f)
+	{
+		string s = f.ToString("F2", Inv);
+		return s == "-0.00" ? "0.00" : s;
+	}
+
+	static string V(Vector3 v)
+	{
+		return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
+	}
+}

@@ -1,0 +1,6 @@
+public enum BlockRotationType
+{
+	CW,
+	CCW,
+	Random
+}

@@ -1,0 +1,5 @@
+public enum BlockStatus
+{
+	Active,
+	Inactive
+}

@@ -1,0 +1,5 @@
+public enum CreatureQuality
+{
+	High,
+	Static
+}

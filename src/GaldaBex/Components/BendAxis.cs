@@ -1,0 +1,9 @@
+namespace GaldaBex.Components
+{
+    public enum BendAxis
+    {
+        X,
+        Y,
+        Z
+    }
+}

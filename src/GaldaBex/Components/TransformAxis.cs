@@ -1,0 +1,9 @@
+namespace GaldaBex.Components
+{
+    public enum TransformAxis
+    {
+        X,
+        Y,
+        Z
+    }
+}

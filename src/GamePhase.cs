@@ -1,0 +1,13 @@
+public enum GamePhase
+{
+	Title,
+	Home,
+	Tutorial,
+	Starting,
+	Moving,
+	Inserting,
+	Waiting,
+	Failed,
+	SaveLife,
+	Result
+}

@@ -1,0 +1,5 @@
+public enum ProductDataType
+{
+	NO_ADS,
+	NO_ADS_SALE
+}

@@ -1,0 +1,8 @@
+public enum PurchaseType
+{
+	Default,
+	Coin,
+	Facebook,
+	Instagram,
+	Challenge
+}

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
+
+// Runs the player's host in-process, in a fresh collectible load context per run (the scripts keep static
+// state that only a new start resets), with its own persistent data folder; returns what it printed.
+public sealed class PlayerSession : IDisposable
+{
+	static readonly string[] Own = { "Player", "Game", "Stubs", "Newtonsoft.Json" };
+
+	public string DataPath { get; } = Directory.CreateTempSubdirectory("fit-test-").FullName;
+
+	// setup runs inside the new context before the scene loads; it gets a lookup of the context's types
+	// by full name (e.g. to call UnityEngine.Purchasing.UnityPurchasing.MarkPaidForTest).
+	public string Run(string commands, string scene = "Loader", Action<Func<string, Type>> setup = null)
+	{
+		Context context = new Context();
+		try
+		{
+			Assembly[] own = Own.Select(n => context.LoadFromAssemblyName(new AssemblyName(n))).ToArray();
+			Func<string, Type> find = name => own.Select(a => a.GetType(name)).First(t => t != null);
+			setup?.Invoke(find);
+			StringWriter output = new StringWriter();
+			find("PlayerHost").GetMethod("Run").Invoke(null, new object[] { scene, new StringReader(commands), output, DataPath });
+			return output.ToString();
+		}
+		finally
+		{
+			context.Unload();
+		}
+	}
+
+	public static object Call(Func<string, Type> find, string type, string method, params object[] args)
+	{
+		return find(type).GetMethod(method).Invoke(null, args);
+	}
+
+	// The saved PlayerPrefs (JSON), or "" before anything was saved.
+	public string Prefs()
+	{
+		string file = Path.Combine(DataPath, "prefs.json");
+		return File.Exists(file) ? File.ReadAllText(file) : "";
+	}
+
+	public void Dispose()
+	{
+		try
+		{
+			Directory.Delete(DataPath, true);
+		}
+		catch (IOException)
+		{
+		}
+	}
+
+	sealed class Context : AssemblyLoadContext
+	{
+		public Context() : base("player", true)
+		{
+		}
+
+		protected override Assembly Load(AssemblyName name)
+		{
+			string file = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+			return Own.Contains(name.Name) && File.Exists(file) ? LoadFromAssemblyPath(file) : null;
+		}
+	}
+}
