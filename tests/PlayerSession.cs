@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
+using System.Text.Json;
 
 // Runs the player's host in-process, in a fresh collectible load context per run (the scripts keep static
 // state that only a new start resets), with its own persistent data folder; returns what it printed.
@@ -42,6 +43,20 @@ public sealed class PlayerSession : IDisposable
 	{
 		string file = Path.Combine(DataPath, "prefs.json");
 		return File.Exists(file) ? File.ReadAllText(file) : "";
+	}
+
+	// The text table's entry in the data the game ships (src/Data), in the language a first launch picks.
+	public static string DataText(string entry, string language = "ChineseSimplified")
+	{
+		string file = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Data"), "GameText.json").Single();
+		using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
+		return doc.RootElement.GetProperty(entry).GetProperty(language).GetString();
+	}
+
+	// The screens printed by each `show`, in order.
+	public static string[] Screens(string output)
+	{
+		return output.Split("> show\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 	}
 
 	public void Dispose()
