@@ -275,12 +275,12 @@ namespace UnityEngine
 			{
 				if (mb.enabledCalled && mb.started && !mb.destroyed)
 				{
-					MethodInfo m = FindMethod(mb.GetType(), message, 0);
-					if (m != null)
+					Action call = mb.Message(message);
+					if (call != null)
 					{
 						try
 						{
-							m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, null, null);
+							call();
 						}
 						catch (Exception e)
 						{

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -370,6 +371,29 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		[NonSerialized] internal bool awoken, enabledCalled, started;
+		[NonSerialized] Dictionary<string, Action> messages;
+
+		// A frame message (Update...) as a delegate made once per behaviour: a reflection call each frame is
+		// slow, above all in the tests' collectible load contexts.
+		internal Action Message(string name)
+		{
+			if (messages == null)
+			{
+				messages = new Dictionary<string, Action>();
+			}
+			Action call;
+			if (!messages.TryGetValue(name, out call))
+			{
+				MethodInfo m = EngineHost.FindMethod(GetType(), name, 0);
+				if (m != null)
+				{
+					call = m.ReturnType == typeof(void) ? (Action)Delegate.CreateDelegate(typeof(Action), this, m)
+						: () => m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
+				}
+				messages[name] = call;
+			}
+			return call;
+		}
 
 		internal override void EnabledChanged()
 		{
