@@ -175,12 +175,13 @@ public class BlockHolder : MonoBehaviour
 		block.rotationOdd = Random.Range(0, 2) == 0;
 	}
 
-	// A new creature at the current creature scale, standing on the block.
+	// A new creature at the current creature scale in the block's space (smaller on the smaller rings below),
+	// standing on the block.
 	private void AddCreature(Block block, GameObject creaturePrefab)
 	{
 		Creature creature = Instantiate(creaturePrefab).GetComponent<Creature>();
-		creature.transform.localScale = Vector3.one * Creature.Scale;
 		block.creature = creature;
+		creature.transform.localScale = Vector3.one * Creature.Scale;
 		creature.transform.localPosition = block.DefaultCreatureLocation;
 	}
 
