@@ -18,8 +18,9 @@ public static class FitWorld
 		"FitGuide", "ShowResult", "Start", "Swipe", "Unlock"
 	};
 
-	// Camera pose in play (SnapFitCamera returns here in MoveToDefault).
-	static readonly Vector3 CameraPosition = new Vector3(0f, 4f, -30f);
+	// Camera pose in play (SnapFitCamera returns here in MoveToDefault): at the rings' depth it sees y -6.2 to 2.8,
+	// the falling ring at its home y 0 over the ring below at -4 and the rings queued under it.
+	static readonly Vector3 CameraPosition = new Vector3(0f, 1f, -30f);
 	static readonly Vector3 CameraAngles = new Vector3(5f, 0f, 0f);
 	const float CameraFieldOfView = 17f;
 
