@@ -60,6 +60,12 @@ public static class TextScreen
 		{
 			TMPro.TextMeshProUGUI text = c as TMPro.TextMeshProUGUI;
 			Button button = c as Button;
+			Image image = c as Image;
+			// A filled image (the life heart) shows how full it is.
+			if (image != null && image.enabled && image.fillAmount < 1f)
+			{
+				EngineHost.Print("  fill " + t.name + " " + F(image.fillAmount));
+			}
 			if (text != null && text.enabled && text.color.a > 0f)
 			{
 				EngineHost.Print("  text " + t.name + ": \"" + (text.text ?? "").Replace("\n", "\\n") + "\"");
@@ -95,6 +101,17 @@ public static class TextScreen
 			{
 				Color k = r.sharedMaterial.color;
 				line += " color (" + F(k.r) + ", " + F(k.g) + ", " + F(k.b) + ", " + F(k.a) + ")";
+				Texture texture = r.sharedMaterial.mainTexture;
+				if (texture != null && !string.IsNullOrEmpty(texture.name))
+				{
+					line += " texture " + texture.name;
+				}
+				// The background's overlay scrolls and zooms through its texture offset.
+				if (r.sharedMaterial.GetTexture("_OverlayTex") != null)
+				{
+					Vector2 o = r.sharedMaterial.GetTextureOffset("_OverlayTex");
+					line += " overlay (" + F(o.x) + ", " + F(o.y) + ")";
+				}
 			}
 			EngineHost.Print(line);
 		}
