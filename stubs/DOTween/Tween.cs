@@ -228,7 +228,9 @@ namespace DG.Tweening
 			float f;
 			if (duration <= 0)
 			{
-				f = forward ? 1 : 0;
+				// A zero-length tween is complete at any time: rewinding it keeps its end value (a Yoyo
+				// sequence of zero-length fades blinks).
+				f = 1;
 			}
 			else
 			{
