@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
+using System.Text;
 using System.Text.Json;
 
 // Runs the player's host in-process, in a fresh collectible load context per run (the scripts keep static
@@ -17,20 +18,38 @@ public sealed class PlayerSession : IDisposable
 	// by full name (e.g. to call UnityEngine.Purchasing.UnityPurchasing.MarkPaidForTest).
 	public string Run(string commands, string scene = "Loader", Action<Func<string, Type>> setup = null)
 	{
+		return Run(new StringReader(commands), scene, setup, new StringWriter());
+	}
+
+	string Run(TextReader commands, string scene, Action<Func<string, Type>> setup, StringWriter output)
+	{
 		Context context = new Context();
 		try
 		{
 			Assembly[] own = Own.Select(n => context.LoadFromAssemblyName(new AssemblyName(n))).ToArray();
 			Func<string, Type> find = name => own.Select(a => a.GetType(name)).First(t => t != null);
 			setup?.Invoke(find);
-			StringWriter output = new StringWriter();
-			find("PlayerHost").GetMethod("Run").Invoke(null, new object[] { scene, new StringReader(commands), output, DataPath });
+			find("PlayerHost").GetMethod("Run").Invoke(null, new object[] { scene, commands, output, DataPath });
 			return output.ToString();
 		}
 		finally
 		{
 			context.Unload();
 		}
+	}
+
+	// Like Run, but each command comes from next(what was printed since the last command); null ends the run.
+	public string Run(Func<string, string> next, string scene = "Loader", Action<Func<string, Type>> setup = null)
+	{
+		StringWriter output = new StringWriter();
+		int seen = 0;
+		return Run(new Driven(() =>
+		{
+			StringBuilder all = output.GetStringBuilder();
+			string since = all.ToString(seen, all.Length - seen);
+			seen = all.Length;
+			return next(since);
+		}), scene, setup, output);
 	}
 
 	public static object Call(Func<string, Type> find, string type, string method, params object[] args)
@@ -67,6 +86,21 @@ public sealed class PlayerSession : IDisposable
 		}
 		catch (IOException)
 		{
+		}
+	}
+
+	sealed class Driven : TextReader
+	{
+		readonly Func<string> next;
+
+		public Driven(Func<string> next)
+		{
+			this.next = next;
+		}
+
+		public override string ReadLine()
+		{
+			return next();
 		}
 	}
 
