@@ -34,7 +34,7 @@ public static class TextScreen
 	// Walks the hierarchy; each active CanvasGroup with effective alpha above 0 is a panel.
 	static void Panels(Transform t, float alpha)
 	{
-		if (!t.gameObject.activeSelf)
+		if (!t.gameObject.activeSelf || Flat(t))
 		{
 			return;
 		}
@@ -72,11 +72,18 @@ public static class TextScreen
 		for (int i = 0; i < t.childCount; i++)
 		{
 			Transform child = t.GetChild(i);
-			if (child.gameObject.activeSelf && child.GetComponent<CanvasGroup>() == null)
+			if (child.gameObject.activeSelf && !Flat(child) && child.GetComponent<CanvasGroup>() == null)
 			{
 				Contents(child);
 			}
 		}
+	}
+
+	// Scaled to zero (as HomeUI hides its buttons), an object covers no pixel.
+	static bool Flat(Transform t)
+	{
+		Vector3 s = t.lossyScale;
+		return s.x == 0f || s.y == 0f;
 	}
 
 	public static void ShowScene()
@@ -93,11 +100,24 @@ public static class TextScreen
 			Renderer r = c.GetComponent<Renderer>();
 			if (r != null && r.sharedMaterial != null)
 			{
-				Color k = r.sharedMaterial.color;
+				Color k = TopColor(r.sharedMaterial);
 				line += " color (" + F(k.r) + ", " + F(k.g) + ", " + F(k.b) + ", " + F(k.a) + ")";
 			}
 			EngineHost.Print(line);
 		}
+	}
+
+	// The colour seen on top: a gradient's upper colour (the background), a tint (scene particles), else the main colour.
+	static Color TopColor(Material m)
+	{
+		foreach (string name in new[] { "_UpperColor", "_TintColor" })
+		{
+			if (m.HasProperty(name))
+			{
+				return m.GetColor(name);
+			}
+		}
+		return m.color;
 	}
 
 	static string F(float f)
