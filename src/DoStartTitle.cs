@@ -39,7 +39,7 @@ public class DoStartTitle : Command {
 			blockHolder.CreateHomeBlocks(dataManager.themeDatas);
 			blockHolder.defaultBlockHolder.MoveToImmediately (dataManager.playerData.currentThemeIndex);
 			// Starts two units low and drifts up to zero over 5.5s under the title.
-			blockHolder.defaultBlockHolder.transform.localPosition = new Vector3(0, -2, 0);
+			blockHolder.defaultBlockHolder.transform.localPosition = new Vector3(blockHolder.defaultBlockHolder.X, -2, 0);
 			blockHolder.defaultBlockHolder.transform.DOLocalMoveY (0, 5.5f).SetEase (Ease.OutSine);
 
 			snapFitCamera.MoveToHome (0f);
