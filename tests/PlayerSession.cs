@@ -17,6 +17,17 @@ public sealed class PlayerSession : IDisposable
 	// by full name (e.g. to call UnityEngine.Purchasing.UnityPurchasing.MarkPaidForTest).
 	public string Run(string commands, string scene = "Loader", Action<Func<string, Type>> setup = null)
 	{
+		return Run(output => new StringReader(commands), scene, setup);
+	}
+
+	// Runs step by step: next gets what the player printed so far and returns the next command (null ends the input).
+	public string Run(Func<string, string> next, string scene = "Loader", Action<Func<string, Type>> setup = null)
+	{
+		return Run(output => new Steps(output, next), scene, setup);
+	}
+
+	string Run(Func<StringWriter, TextReader> input, string scene, Action<Func<string, Type>> setup)
+	{
 		Context context = new Context();
 		try
 		{
@@ -24,7 +35,7 @@ public sealed class PlayerSession : IDisposable
 			Func<string, Type> find = name => own.Select(a => a.GetType(name)).First(t => t != null);
 			setup?.Invoke(find);
 			StringWriter output = new StringWriter();
-			find("PlayerHost").GetMethod("Run").Invoke(null, new object[] { scene, new StringReader(commands), output, DataPath });
+			find("PlayerHost").GetMethod("Run").Invoke(null, new object[] { scene, input(output), output, DataPath });
 			return output.ToString();
 		}
 		finally
@@ -67,6 +78,23 @@ public sealed class PlayerSession : IDisposable
 		}
 		catch (IOException)
 		{
+		}
+	}
+
+	sealed class Steps : TextReader
+	{
+		readonly StringWriter output;
+		readonly Func<string, string> next;
+
+		public Steps(StringWriter output, Func<string, string> next)
+		{
+			this.output = output;
+			this.next = next;
+		}
+
+		public override string ReadLine()
+		{
+			return next(output.ToString());
 		}
 	}
 
