@@ -60,6 +60,11 @@ public static class TextScreen
 		{
 			TMPro.TextMeshProUGUI text = c as TMPro.TextMeshProUGUI;
 			Button button = c as Button;
+			Image image = c as Image;
+			if (image != null && image.enabled && image.color.a > 0f && t.GetComponent<Button>() == null)
+			{
+				EngineHost.Print("  image " + t.name + " " + Hex(image.color));
+			}
 			if (text != null && text.enabled && text.color.a > 0f)
 			{
 				EngineHost.Print("  text " + t.name + ": \"" + (text.text ?? "").Replace("\n", "\\n") + "\"");
@@ -96,6 +101,12 @@ public static class TextScreen
 				Color k = r.sharedMaterial.color;
 				line += " color (" + F(k.r) + ", " + F(k.g) + ", " + F(k.b) + ", " + F(k.a) + ")";
 			}
+			// A creature's mood is its Animator's state; the Animator sits on the creature, its body renders.
+			Animator animator = t.parent == null ? null : t.parent.GetComponent<Animator>();
+			if (animator != null && !string.IsNullOrEmpty(animator.CurrentState))
+			{
+				line += " state " + animator.CurrentState;
+			}
 			EngineHost.Print(line);
 		}
 	}
@@ -104,6 +115,11 @@ public static class TextScreen
 	{
 		string s = f.ToString("F2", Inv);
 		return s == "-0.00" ? "0.00" : s;
+	}
+
+	static string Hex(Color c)
+	{
+		return "#" + string.Concat(new[] { c.r, c.g, c.b }.Select(x => Mathf.RoundToInt(x * 255f).ToString("x2")));
 	}
 
 	static string V(Vector3 v)
