@@ -17,6 +17,18 @@ public sealed class PlayerSession : IDisposable
 	// by full name (e.g. to call UnityEngine.Purchasing.UnityPurchasing.MarkPaidForTest).
 	public string Run(string commands, string scene = "Loader", Action<Func<string, Type>> setup = null)
 	{
+		return Run(output => new StringReader(commands), scene, setup);
+	}
+
+	// Like Run, but each command comes from next, given what the player printed since the last one;
+	// null ends the input.
+	public string Run(Func<string, string> next, string scene = "Loader", Action<Func<string, Type>> setup = null)
+	{
+		return Run(output => new Asking(output.GetStringBuilder(), next), scene, setup);
+	}
+
+	string Run(Func<StringWriter, TextReader> input, string scene, Action<Func<string, Type>> setup)
+	{
 		Context context = new Context();
 		try
 		{
@@ -24,7 +36,7 @@ public sealed class PlayerSession : IDisposable
 			Func<string, Type> find = name => own.Select(a => a.GetType(name)).First(t => t != null);
 			setup?.Invoke(find);
 			StringWriter output = new StringWriter();
-			find("PlayerHost").GetMethod("Run").Invoke(null, new object[] { scene, new StringReader(commands), output, DataPath });
+			find("PlayerHost").GetMethod("Run").Invoke(null, new object[] { scene, input(output), output, DataPath });
 			return output.ToString();
 		}
 		finally
@@ -67,6 +79,26 @@ public sealed class PlayerSession : IDisposable
 		}
 		catch (IOException)
 		{
+		}
+	}
+
+	sealed class Asking : TextReader
+	{
+		readonly System.Text.StringBuilder output;
+		readonly Func<string, string> next;
+		int seen;
+
+		public Asking(System.Text.StringBuilder output, Func<string, string> next)
+		{
+			this.output = output;
+			this.next = next;
+		}
+
+		public override string ReadLine()
+		{
+			string since = output.ToString(seen, output.Length - seen);
+			seen = output.Length;
+			return next(since);
 		}
 	}
 
