@@ -34,7 +34,7 @@ public static class TextScreen
 	// Walks the hierarchy; each active CanvasGroup with effective alpha above 0 is a panel.
 	static void Panels(Transform t, float alpha)
 	{
-		if (!t.gameObject.activeSelf)
+		if (!t.gameObject.activeSelf || Flat(t))
 		{
 			return;
 		}
@@ -72,11 +72,17 @@ public static class TextScreen
 		for (int i = 0; i < t.childCount; i++)
 		{
 			Transform child = t.GetChild(i);
-			if (child.gameObject.activeSelf && child.GetComponent<CanvasGroup>() == null)
+			if (child.gameObject.activeSelf && !Flat(child) && child.GetComponent<CanvasGroup>() == null)
 			{
 				Contents(child);
 			}
 		}
+	}
+
+	// Scaled to nothing on either screen axis: not on screen (HomeUI hides its buttons so).
+	static bool Flat(Transform t)
+	{
+		return t.localScale.x == 0f || t.localScale.y == 0f;
 	}
 
 	public static void ShowScene()
@@ -95,6 +101,8 @@ public static class TextScreen
 			{
 				Color k = r.sharedMaterial.color;
 				line += " color (" + F(k.r) + ", " + F(k.g) + ", " + F(k.b) + ", " + F(k.a) + ")";
+				Texture tex = r.sharedMaterial.mainTexture;
+				line += tex == null ? "" : " tex " + tex.name;
 			}
 			EngineHost.Print(line);
 		}
