@@ -18,7 +18,7 @@ public static class DataAssets
 		return asset;
 	}
 
-	// Links every plain-value asset to the DataManager; themes and block sets come from Prefabs.
+	// Links every data asset to the DataManager; themes and block sets come from Prefabs (built first).
 	public static void Fill(DataManager dataManager)
 	{
 		dataManager.configurationData = Load<ConfigurationData>("Configuration.json");
@@ -42,5 +42,7 @@ public static class DataAssets
 			Load<ProductData>("ProductNoAds.json"),
 			Load<ProductData>("ProductNoAdsSale.json")
 		};
+		dataManager.blockSetDatas = Prefabs.BlockSets;
+		dataManager.themeDatas = Prefabs.Themes;
 	}
 }

@@ -31,17 +31,8 @@ public static class FitWorld
 		Prefabs.Build();
 
 		SceneKit.Add<GameController>("GameController", null);
-		DataManager dataManager = SceneKit.Add<DataManager>("DataManager", null);
-		DataAssets.Fill(dataManager);
-		dataManager.blockSetDatas = Prefabs.BlockSets;
-		dataManager.themeDatas = Prefabs.Themes;
-
-		SceneKit.Add<SocialManager>("SocialManager", null);
-		IAPManager iapManager = SceneKit.Add<IAPManager>("IAPManager", null);
-		iapManager.validationManager = SceneKit.Add<eldetec.ValidationManager>("ValidationManager", iapManager.transform);
-		SceneKit.Add<ADSManager>("ADSManager", null);
-		SceneKit.Add<ShareManager>("ShareManager", null).promotionShot = Prefabs.Texture("PromotionShot", Color.white);
-		SceneKit.Add<NotificationManager>("NotificationManager", null);
+		DataAssets.Fill(SceneKit.Add<DataManager>("DataManager", null));
+		BuildServices();
 		SceneKit.Add<AnalyticsManager>("AnalyticsManager", null);
 		SceneKit.Add<QualityManager>("QualityManager", null);
 		// The native alert plugin messages the object named after MobileNative.
@@ -66,6 +57,17 @@ public static class FitWorld
 		tapReceiver = SceneKit.Add<TapReceiver>("TapReceiver", null);
 
 		BuildCommands();
+	}
+
+	// The sign-in, store, ads, share and notification managers (also the Integration scene's).
+	public static void BuildServices()
+	{
+		SceneKit.Add<SocialManager>("SocialManager", null);
+		IAPManager iapManager = SceneKit.Add<IAPManager>("IAPManager", null);
+		iapManager.validationManager = SceneKit.Add<eldetec.ValidationManager>("ValidationManager", iapManager.transform);
+		SceneKit.Add<ADSManager>("ADSManager", null);
+		SceneKit.Add<ShareManager>("ShareManager", null).promotionShot = Prefabs.Texture("PromotionShot", Color.white);
+		SceneKit.Add<NotificationManager>("NotificationManager", null);
 	}
 
 	// After FitUi.Build: the receivers listen on the UI's full-screen swipe and tap areas.
@@ -115,7 +117,8 @@ public static class FitWorld
 		generator.blower = blower.GetComponent<ParticleEffector>();
 	}
 
-	static void BuildCamera(Material particle1, Material particle2)
+	// The play camera with its fader, cover and background quads (also the test scenes' camera).
+	public static void BuildCamera(Material particle1, Material particle2)
 	{
 		GameObject go = SceneKit.Make("SnapFitCamera", null, typeof(Camera), typeof(CameraFader), typeof(SnapFitCamera));
 		go.transform.localPosition = CameraPosition;
