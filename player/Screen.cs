@@ -68,6 +68,10 @@ public static class TextScreen
 			{
 				EngineHost.Print("  button " + t.name);
 			}
+			if (c is InputField field)
+			{
+				EngineHost.Print("  field " + t.name + ": \"" + field.text + "\"");
+			}
 		}
 		for (int i = 0; i < t.childCount; i++)
 		{
@@ -79,12 +83,13 @@ public static class TextScreen
 		}
 	}
 
+	// Each active 3D object with a Renderer, Camera or Animator; its colour and texture, its animation state.
 	public static void ShowScene()
 	{
 		foreach (Component c in SceneKit.LiveComponents())
 		{
-			if (!(c is Renderer || c is Camera) || !c.gameObject.activeInHierarchy
-				|| c.GetComponents<Component>().First(k => k is Renderer || k is Camera) != c)
+			if (!(c is Renderer || c is Camera || (c is Animator && !(c.transform is RectTransform))) || !c.gameObject.activeInHierarchy
+				|| c.GetComponents<Component>().First(k => k is Renderer || k is Camera || k is Animator) != c)
 			{
 				continue;
 			}
@@ -95,6 +100,16 @@ public static class TextScreen
 			{
 				Color k = r.sharedMaterial.color;
 				line += " color (" + F(k.r) + ", " + F(k.g) + ", " + F(k.b) + ", " + F(k.a) + ")";
+				Texture texture = r.sharedMaterial.mainTexture;
+				if (texture != null && !string.IsNullOrEmpty(texture.name))
+				{
+					line += " texture " + texture.name;
+				}
+			}
+			Animator animator = c.GetComponent<Animator>();
+			if (animator != null)
+			{
+				line += " state " + animator.CurrentState + (animator.enabled ? "" : " (stopped)");
 			}
 			EngineHost.Print(line);
 		}
