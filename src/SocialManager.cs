@@ -191,7 +191,7 @@ public class SocialManager : MonoBehaviour
                         if (status2 == SavedGameRequestStatus.Success)
                         {
                             // Loaded Data
-                            playerData = JsonUtility.FromJson<PlayerData>(Encoding.UTF8.GetString(data));
+                            JsonUtility.FromJsonOverwrite(Encoding.UTF8.GetString(data), playerData);
                             Debug.Log("[GPGSManager] Load game succeed.");
 
                             // Dispatch Loaded Event
