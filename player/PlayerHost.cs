@@ -19,6 +19,8 @@ public static class PlayerHost
 		}
 		LoaderScene.Register();
 		FitScene.Register();
+		IntegrationScene.Register();
+		TestScenes.Register();
 		Guard(() => EngineHost.LoadScene(scene));
 		string line;
 		while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
