@@ -13,7 +13,8 @@ public class SoundEffector : MonoBehaviour
 
 	// Pitches of the melody's notes, a major scale over one octave; combo 1 plays the first note
 	// and the melody starts over after the last.
-	public float[] melodyPitches = { 1f, 1.1225f, 1.2599f, 1.3348f, 1.4983f, 1.6818f, 1.8877f, 2f };
+	public static readonly float[] MajorScale = { 1f, 1.1225f, 1.2599f, 1.3348f, 1.4983f, 1.6818f, 1.8877f, 2f };
+	public float[] melodyPitches = (float[])MajorScale.Clone();
 
 	private Dictionary<string, AudioSource> soundsByName;
 	private bool mute;

@@ -18,6 +18,16 @@ public static class DataAssets
 		return asset;
 	}
 
+	// The DataManager object with every data asset (after Prefabs.Build, which makes the block sets and themes).
+	public static DataManager AddDataManager()
+	{
+		DataManager dataManager = SceneKit.Add<DataManager>("DataManager", null);
+		Fill(dataManager);
+		dataManager.blockSetDatas = Prefabs.BlockSets;
+		dataManager.themeDatas = Prefabs.Themes;
+		return dataManager;
+	}
+
 	// Links every plain-value asset to the DataManager; themes and block sets come from Prefabs.
 	public static void Fill(DataManager dataManager)
 	{

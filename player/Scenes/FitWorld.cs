@@ -31,10 +31,7 @@ public static class FitWorld
 		Prefabs.Build();
 
 		SceneKit.Add<GameController>("GameController", null);
-		DataManager dataManager = SceneKit.Add<DataManager>("DataManager", null);
-		DataAssets.Fill(dataManager);
-		dataManager.blockSetDatas = Prefabs.BlockSets;
-		dataManager.themeDatas = Prefabs.Themes;
+		DataAssets.AddDataManager();
 
 		SceneKit.Add<SocialManager>("SocialManager", null);
 		IAPManager iapManager = SceneKit.Add<IAPManager>("IAPManager", null);
@@ -75,7 +72,8 @@ public static class FitWorld
 		tapReceiver.eventTrigger = FitUi.TapArea;
 	}
 
-	static AudioSource Source(string clipName, Transform parent, bool loop)
+	// A silent source holding a clip of that name (the player prints the name when it plays).
+	public static AudioSource Source(string clipName, Transform parent, bool loop)
 	{
 		AudioSource source = SceneKit.Add<AudioSource>(clipName, parent);
 		source.clip = new AudioClip { name = clipName, length = loop ? 0f : 1f };
@@ -155,7 +153,7 @@ public static class FitWorld
 
 	static Mesh plane;
 
-	static Mesh Plane()
+	public static Mesh Plane()
 	{
 		if (plane == null)
 		{

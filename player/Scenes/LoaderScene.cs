@@ -5,10 +5,10 @@ public static class LoaderScene
 {
 	public static void Register()
 	{
-		EngineHost.RegisterScene("Loader", Build);
+		EngineHost.RegisterScene("Loader", () => Add());
 	}
 
-	static void Build()
+	public static Loader Add()
 	{
 		Loader loader = SceneKit.Add<Loader>("Loader", null);
 		loader.loaderCamera = SceneKit.Add<Camera>("LoaderCamera", loader.transform);
@@ -16,5 +16,6 @@ public static class LoaderScene
 		loader.splashBG = new Texture2D(4, 4);
 		loader.whiteTexture = new Texture2D(4, 4);
 		loader.blackTexture = new Texture2D(4, 4);
+		return loader;
 	}
 }
