@@ -19,6 +19,10 @@ public static class PlayerHost
 		}
 		LoaderScene.Register();
 		FitScene.Register();
+		FitEffectTestScene.Register();
+		FitMelodyTestScene.Register();
+		HeyZapTestScene.Register();
+		DateTimeTestScene.Register();
 		Guard(() => EngineHost.LoadScene(scene));
 		string line;
 		while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
