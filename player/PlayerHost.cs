@@ -23,6 +23,7 @@ public static class PlayerHost
 		FitMelodyTestScene.Register();
 		HeyZapTestScene.Register();
 		DateTimeTestScene.Register();
+		ComponentsScene.Register();
 		Guard(() => EngineHost.LoadScene(scene));
 		string line;
 		while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
