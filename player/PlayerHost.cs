@@ -21,6 +21,11 @@ public static class PlayerHost
 		FitScene.Register();
 		IntegrationScene.Register();
 		TestScenes.Register();
+		FitEffectTestScene.Register();
+		FitMelodyTestScene.Register();
+		HeyZapTestScene.Register();
+		DateTimeTestScene.Register();
+		ComponentsScene.Register();
 		Guard(() => EngineHost.LoadScene(scene));
 		string line;
 		while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)

@@ -18,7 +18,17 @@ public static class DataAssets
 		return asset;
 	}
 
-	// Links every data asset to the DataManager; themes and block sets come from Prefabs (built first).
+	// The DataManager object with every data asset (after Prefabs.Build, which makes the block sets and themes).
+	public static DataManager AddDataManager()
+	{
+		DataManager dataManager = SceneKit.Add<DataManager>("DataManager", null);
+		Fill(dataManager);
+		dataManager.blockSetDatas = Prefabs.BlockSets;
+		dataManager.themeDatas = Prefabs.Themes;
+		return dataManager;
+	}
+
+	// Links every plain-value asset to the DataManager; themes and block sets come from Prefabs.
 	public static void Fill(DataManager dataManager)
 	{
 		dataManager.configurationData = Load<ConfigurationData>("Configuration.json");
@@ -42,7 +52,5 @@ public static class DataAssets
 			Load<ProductData>("ProductNoAds.json"),
 			Load<ProductData>("ProductNoAdsSale.json")
 		};
-		dataManager.blockSetDatas = Prefabs.BlockSets;
-		dataManager.themeDatas = Prefabs.Themes;
 	}
 }

@@ -31,7 +31,7 @@ public static class FitWorld
 		Prefabs.Build();
 
 		SceneKit.Add<GameController>("GameController", null);
-		DataAssets.Fill(SceneKit.Add<DataManager>("DataManager", null));
+		DataAssets.AddDataManager();
 		BuildServices();
 		SceneKit.Add<AnalyticsManager>("AnalyticsManager", null);
 		SceneKit.Add<QualityManager>("QualityManager", null);
@@ -77,7 +77,8 @@ public static class FitWorld
 		tapReceiver.eventTrigger = FitUi.TapArea;
 	}
 
-	static AudioSource Source(string clipName, Transform parent, bool loop)
+	// A silent source holding a clip of that name (the player prints the name when it plays).
+	public static AudioSource Source(string clipName, Transform parent, bool loop)
 	{
 		AudioSource source = SceneKit.Add<AudioSource>(clipName, parent);
 		source.clip = new AudioClip { name = clipName, length = loop ? 0f : 1f };
@@ -158,7 +159,7 @@ public static class FitWorld
 
 	static Mesh plane;
 
-	static Mesh Plane()
+	public static Mesh Plane()
 	{
 		if (plane == null)
 		{

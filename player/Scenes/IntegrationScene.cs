@@ -17,7 +17,7 @@ public static class IntegrationScene
 		// IAPManager reads the configuration through GameController.Instance; GameController reads
 		// the (empty) block holder every frame.
 		SceneKit.Add<GameController>("GameController", null);
-		DataAssets.Fill(SceneKit.Add<DataManager>("DataManager", null));
+		DataAssets.AddDataManager();
 		SceneKit.Add<BlockHolder>("BlockHolder", null);
 		FitWorld.BuildServices();
 		SceneKit.Add<MobileNativeBehaviour>(typeof(MobileNative).Name, null);

@@ -20,7 +20,7 @@ public static class TestScenes
 	static void ThemeTest()
 	{
 		Prefabs.Build();
-		DataAssets.Fill(SceneKit.Add<DataManager>("DataManager", null));
+		DataAssets.AddDataManager();
 		PlayCamera();
 		SceneKit.Add<ThemeTest>("ThemeTest", null);
 		SceneKit.LinkSingletons();
