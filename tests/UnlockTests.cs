@@ -49,7 +49,7 @@ public class UnlockTests
 		Assert.Contains("[audio] Unlock", output);
 		Assert.DoesNotContain("Cat(Clone)/LockIcon", output.Substring(output.LastIndexOf("> show scene")));
 		Assert.Contains("Bear(Clone)/LockIcon", output.Substring(output.LastIndexOf("> show scene")));
-		Assert.Matches("PlanetA\\(Clone\\)/OuterBlock pos \\(0.00, [^\n]* tex CatDay0Top\n", output);
+		Assert.Matches("PlanetA\\(Clone\\)/OuterBlock pos \\(0.00, [^\n]* texture CatDay0Top\n", output);
 		// Owned and saved: the next launch shows the theme open, with the coins left.
 		string[] later = PlayerSession.Screens(Run(session, Home + "click rightArrow\nwait 1\nshow\n"));
 		Assert.Contains("button playButton\n", later[0]);
