@@ -19,6 +19,13 @@ public static class PlayerHost
 		}
 		LoaderScene.Register();
 		FitScene.Register();
+		IntegrationScene.Register();
+		TestScenes.Register();
+		FitEffectTestScene.Register();
+		FitMelodyTestScene.Register();
+		HeyZapTestScene.Register();
+		DateTimeTestScene.Register();
+		ComponentsScene.Register();
 		Guard(() => EngineHost.LoadScene(scene));
 		string line;
 		while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)

@@ -34,7 +34,7 @@ public static class TextScreen
 	// Walks the hierarchy; each active CanvasGroup with effective alpha above 0 is a panel.
 	static void Panels(Transform t, float alpha)
 	{
-		if (!t.gameObject.activeSelf)
+		if (!t.gameObject.activeSelf || Flat(t))
 		{
 			return;
 		}
@@ -73,23 +73,34 @@ public static class TextScreen
 			{
 				EngineHost.Print("  button " + t.name);
 			}
+			if (c is InputField field)
+			{
+				EngineHost.Print("  field " + t.name + ": \"" + field.text + "\"");
+			}
 		}
 		for (int i = 0; i < t.childCount; i++)
 		{
 			Transform child = t.GetChild(i);
-			if (child.gameObject.activeSelf && child.GetComponent<CanvasGroup>() == null)
+			if (child.gameObject.activeSelf && !Flat(child) && child.GetComponent<CanvasGroup>() == null)
 			{
 				Contents(child);
 			}
 		}
 	}
 
+	// Scaled to nothing on either screen axis: not on screen (HomeUI hides its buttons so).
+	static bool Flat(Transform t)
+	{
+		return t.localScale.x == 0f || t.localScale.y == 0f;
+	}
+
+	// Each active 3D object with a Renderer, Camera or Animator; its colour and texture, its animation state.
 	public static void ShowScene()
 	{
 		foreach (Component c in SceneKit.LiveComponents())
 		{
-			if (!(c is Renderer || c is Camera) || !c.gameObject.activeInHierarchy
-				|| c.GetComponents<Component>().First(k => k is Renderer || k is Camera) != c)
+			if (!(c is Renderer || c is Camera || (c is Animator && !(c.transform is RectTransform))) || !c.gameObject.activeInHierarchy
+				|| c.GetComponents<Component>().First(k => k is Renderer || k is Camera || k is Animator) != c)
 			{
 				continue;
 			}
@@ -100,12 +111,16 @@ public static class TextScreen
 			{
 				Color k = r.sharedMaterial.color;
 				line += " color (" + F(k.r) + ", " + F(k.g) + ", " + F(k.b) + ", " + F(k.a) + ")";
+				Texture texture = r.sharedMaterial.mainTexture;
+				if (texture != null && !string.IsNullOrEmpty(texture.name))
+				{
+					line += " texture " + texture.name;
+				}
 			}
-			// A creature's mood is its Animator's state; the Animator sits on the creature, its body renders.
-			Animator animator = t.parent == null ? null : t.parent.GetComponent<Animator>();
-			if (animator != null && !string.IsNullOrEmpty(animator.CurrentState))
+			Animator animator = c.GetComponent<Animator>();
+			if (animator != null)
 			{
-				line += " state " + animator.CurrentState;
+				line += " state " + animator.CurrentState + (animator.enabled ? "" : " (stopped)");
 			}
 			EngineHost.Print(line);
 		}

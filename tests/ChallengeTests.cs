@@ -54,8 +54,9 @@ public class ChallengeTests
 		Assert.Contains("text CurrentScore: \"<color=#ff5d8f>3</color>" + Target(5), screens[0]);
 		Assert.Contains("image trophy #ff5d8f", screens[0]);
 		Assert.Contains("text failText: \"" + PlayerSession.DataText("Fail") + "\"", screens[0] + screens[1]);
-		string[] creatures = output.Split('\n').Where(l => l.Contains("/Body pos")).ToArray();
-		Assert.NotEmpty(creatures);
+		// The born creatures too (on the stack's CreatureHolder), not only the sad ones waiting on the rings.
+		string[] creatures = output.Split('\n').Where(l => l.Contains(" state ")).ToArray();
+		Assert.Contains(creatures, l => l.Contains("/CreatureHolder/"));
 		Assert.All(creatures, l => Assert.EndsWith(" state Sad", l));
 		Assert.Contains("text progressText: \"- <color=#bc85ff>0</color>/10 -\"", screens[3]);
 		Assert.Equal(States(Open, Locked, Locked), Buttons(screens[3]));
