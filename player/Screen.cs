@@ -60,6 +60,11 @@ public static class TextScreen
 		{
 			TMPro.TextMeshProUGUI text = c as TMPro.TextMeshProUGUI;
 			Button button = c as Button;
+			Image image = c as Image;
+			if (image != null && image.enabled && image.color.a > 0f && t.GetComponent<Button>() == null)
+			{
+				EngineHost.Print("  image " + t.name + " " + Hex(image.color));
+			}
 			if (text != null && text.enabled && text.color.a > 0f)
 			{
 				EngineHost.Print("  text " + t.name + ": \"" + (text.text ?? "").Replace("\n", "\\n") + "\"");
@@ -67,6 +72,10 @@ public static class TextScreen
 			if (button != null && button.enabled && button.interactable)
 			{
 				EngineHost.Print("  button " + t.name);
+			}
+			if (c is InputField field)
+			{
+				EngineHost.Print("  field " + t.name + ": \"" + field.text + "\"");
 			}
 		}
 		for (int i = 0; i < t.childCount; i++)
@@ -79,19 +88,19 @@ public static class TextScreen
 		}
 	}
 
-	// Scaled to zero (as HomeUI hides its buttons), an object covers no pixel.
+	// Scaled to nothing on either screen axis: not on screen (HomeUI hides its buttons so).
 	static bool Flat(Transform t)
 	{
-		Vector3 s = t.lossyScale;
-		return s.x == 0f || s.y == 0f;
+		return t.localScale.x == 0f || t.localScale.y == 0f;
 	}
 
+	// Each active 3D object with a Renderer, Camera or Animator; its colour and texture, its animation state.
 	public static void ShowScene()
 	{
 		foreach (Component c in SceneKit.LiveComponents())
 		{
-			if (!(c is Renderer || c is Camera) || !c.gameObject.activeInHierarchy
-				|| c.GetComponents<Component>().First(k => k is Renderer || k is Camera) != c)
+			if (!(c is Renderer || c is Camera || (c is Animator && !(c.transform is RectTransform))) || !c.gameObject.activeInHierarchy
+				|| c.GetComponents<Component>().First(k => k is Renderer || k is Camera || k is Animator) != c)
 			{
 				continue;
 			}
@@ -102,6 +111,16 @@ public static class TextScreen
 			{
 				Color k = TopColor(r.sharedMaterial);
 				line += " color (" + F(k.r) + ", " + F(k.g) + ", " + F(k.b) + ", " + F(k.a) + ")";
+				Texture texture = r.sharedMaterial.mainTexture;
+				if (texture != null && !string.IsNullOrEmpty(texture.name))
+				{
+					line += " texture " + texture.name;
+				}
+			}
+			Animator animator = c.GetComponent<Animator>();
+			if (animator != null)
+			{
+				line += " state " + animator.CurrentState + (animator.enabled ? "" : " (stopped)");
 			}
 			EngineHost.Print(line);
 		}
@@ -124,6 +143,11 @@ public static class TextScreen
 	{
 		string s = f.ToString("F2", Inv);
 		return s == "-0.00" ? "0.00" : s;
+	}
+
+	static string Hex(Color c)
+	{
+		return "#" + string.Concat(new[] { c.r, c.g, c.b }.Select(x => Mathf.RoundToInt(x * 255f).ToString("x2")));
 	}
 
 	static string V(Vector3 v)

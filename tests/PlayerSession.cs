@@ -20,10 +20,11 @@ public sealed class PlayerSession : IDisposable
 		return Run(output => new StringReader(commands), scene, setup);
 	}
 
-	// Runs step by step: next gets what the player printed so far and returns the next command (null ends the input).
+	// Like Run, but each command comes from next, given what the player printed since the last one;
+	// null ends the input.
 	public string Run(Func<string, string> next, string scene = "Loader", Action<Func<string, Type>> setup = null)
 	{
-		return Run(output => new Steps(output, next), scene, setup);
+		return Run(output => new Asking(output.GetStringBuilder(), next), scene, setup);
 	}
 
 	string Run(Func<StringWriter, TextReader> input, string scene, Action<Func<string, Type>> setup)
@@ -81,12 +82,13 @@ public sealed class PlayerSession : IDisposable
 		}
 	}
 
-	sealed class Steps : TextReader
+	sealed class Asking : TextReader
 	{
-		readonly StringWriter output;
+		readonly System.Text.StringBuilder output;
 		readonly Func<string, string> next;
+		int seen;
 
-		public Steps(StringWriter output, Func<string, string> next)
+		public Asking(System.Text.StringBuilder output, Func<string, string> next)
 		{
 			this.output = output;
 			this.next = next;
@@ -94,7 +96,9 @@ public sealed class PlayerSession : IDisposable
 
 		public override string ReadLine()
 		{
-			return next(output.ToString());
+			string since = output.ToString(seen, output.Length - seen);
+			seen = output.Length;
+			return next(since);
 		}
 	}
 
