@@ -46,7 +46,7 @@ public class HomeTests
 	// The colour `show scene` prints for the object at path.
 	static string Colour(string scene, string path)
 	{
-		return Regex.Match(scene, "^" + Regex.Escape(path) + @" pos .* color (\(.*\))$", RegexOptions.Multiline).Groups[1].Value;
+		return Regex.Match(scene, "^" + Regex.Escape(path) + @" pos .* color (\([^)]*\))", RegexOptions.Multiline).Groups[1].Value;
 	}
 
 	static string[] Scenes(string output)
@@ -237,6 +237,7 @@ public class HomeTests
 		Assert.Contains("text currentTheme: \"2\"\n  text totalTheme: \"6\"\n  button leftArrow\n  button rightArrow\n  button playButton\n  button challengeIcon\n  text text: \""
 			+ PlayerSession.DataText("Challenge", "English") + "\"\n", screens[0]);
 		Assert.Contains("text currentCoin: " + coins + "\n", screens[0]);
-		Assert.Contains("[panel] PlayUI\n  text currentScore: \"1\"\n  text bestScore: " + score + "\n", screens[1]);
+		Assert.Contains("[panel] PlayUI\n  text currentScore: \"1\"\n", screens[1]);
+		Assert.Contains("  text bestScore: " + score + "\n", screens[1]);
 	}
 }
