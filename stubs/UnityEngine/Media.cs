@@ -57,7 +57,9 @@ namespace UnityEngine
 		string Line(AudioClip c)
 		{
 			string s = "[audio] " + (c != null ? c.name : gameObject.name);
-			return sourcePitch != 1 ? s + " pitch " + sourcePitch.ToString("0.##", CultureInfo.InvariantCulture) : s;
+			s = sourcePitch != 1 ? s + " pitch " + sourcePitch.ToString("0.##", CultureInfo.InvariantCulture) : s;
+			// Not heard while the listener is paused or at volume 0.
+			return s + (AudioListener.pause ? " (listener paused)" : AudioListener.volume <= 0 ? " (muted)" : "");
 		}
 
 		public void Play()
