@@ -66,7 +66,10 @@ public static class TextScreen
 			}
 			if (button != null && button.enabled && button.interactable)
 			{
-				EngineHost.Print("  button " + t.name);
+				// A button drawn in a colour (a marked choice, a greyed one) shows it; plain white ones don't.
+				Image image = t.GetComponent<Image>();
+				bool tinted = image != null && image.color.a > 0f && image.color != Color.white;
+				EngineHost.Print("  button " + t.name + (tinted ? " #" + Hex(image.color) : ""));
 			}
 		}
 		for (int i = 0; i < t.childCount; i++)
@@ -98,6 +101,11 @@ public static class TextScreen
 			}
 			EngineHost.Print(line);
 		}
+	}
+
+	static string Hex(Color c)
+	{
+		return string.Concat(new[] { c.r, c.g, c.b }.Select(v => Mathf.RoundToInt(Mathf.Clamp01(v) * 255).ToString("X2")));
 	}
 
 	static string F(float f)
