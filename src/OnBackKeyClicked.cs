@@ -72,7 +72,7 @@ public class OnBackKeyClicked : GaldaBex.MVC.Command
 #else
             using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                jc.CallStatic("onReturnButtonClicked(");
+                jc.CallStatic("onReturnButtonClicked");
             }
 #endif
         }
