@@ -1,0 +1,201 @@
+using System.Linq;
+using System.Text.Json;
+using Xunit;
+
+// Issue 11: settings, language, restore, reset and the debug keys, back key and focus; all from home.
+public class SettingTests
+{
+	// The title tap on a folder whose tutorial was played: home is up at 13 s.
+	const string Launch = "wait 10\ntap\nwait 3\n";
+
+	// The shortest honest way home: a first run plays the tutorial (it ends, saved, at its fourth fit;
+	// a missed tap only puts the ring back), then every later run goes from the title to home.
+	static PlayerSession Played()
+	{
+		PlayerSession session = new PlayerSession();
+		Run(session, "wait 10\ntap\nwait 6\n" + string.Concat(Enumerable.Repeat("tap\nwait 0.1\n", 200)) + "quit\n");
+		return session;
+	}
+
+	static string Run(PlayerSession session, string commands)
+	{
+		string output = session.Run(commands).Replace("\r\n", "\n");
+		Assert.DoesNotContain("\n[error]", output);
+		Assert.DoesNotContain("Exception", output);
+		return output;
+	}
+
+	// What the player printed from the command `from` (its first use after `start`) up to the command `to`.
+	static string Part(string output, string from, string to, int start = 0)
+	{
+		int a = output.IndexOf("> " + from + "\n", start);
+		return output.Substring(a, output.IndexOf("> " + to + "\n", a + 1) - a);
+	}
+
+	static string T(string entry, string language = "ChineseSimplified") => PlayerSession.DataText(entry, language);
+
+	// A settings label: name, then the state in the pink bold tag.
+	static string Label(string name, string state, string language = "ChineseSimplified") =>
+		"\"" + T(name, language) + "<b><color=#ff5d8f> " + T(state, language) + "\"";
+
+	static int Coins(string screen) => int.Parse(screen.Split("text currentCoin: \"")[1].Split('"')[0]);
+
+	// The falling ring's line of `show scene` (its place and turn) after the command's n-th use.
+	static string Ring(string output, int n) => output.Split("> show scene\n")[n].Split('\n').First(l => l.StartsWith("BlockHolder/"));
+
+	[Fact]
+	public void SettingsPanelTogglesSoundAndTapticSavedAndOpensTheFacebookLink()
+	{
+		using PlayerSession session = Played();
+		string output = Run(session, Launch + "click settingButton\nwait 1\nshow\nclick soundButton\nwait 1\nclick tapticButton\nwait 1\nshow\n"
+			+ "click facebookLikeButton\nwait 1\nclick closeButton\nwait 1\nshow\nquit\n");
+		string[] screens = PlayerSession.Screens(output);
+		Assert.Contains("[panel] SettingUI\n  text setting: \"" + T("Setting") + "\"", screens[0]);
+		Assert.Contains(Label("Sound", "On"), screens[0]);
+		Assert.Contains(Label("Taptic", "On"), screens[0]);
+		// Sound off pauses the listener: the sounds after it are not heard.
+		Assert.Contains("[audio] Click (listener paused)", Part(output, "click soundButton", "click tapticButton"));
+		Assert.Contains(Label("Sound", "Off"), screens[1]);
+		Assert.Contains(Label("Taptic", "Off"), screens[1]);
+		Assert.Contains("[url] http://localhost/facebook\n", Part(output, "click facebookLikeButton", "click closeButton"));
+		Assert.DoesNotContain("[panel] SettingUI", screens[2]);
+
+		// Both are saved: the next run starts silent and shows them off; sound on is heard again.
+		output = Run(session, Launch + "click settingButton\nwait 1\nshow\nclick soundButton\nwait 1\nshow\nquit\n");
+		screens = PlayerSession.Screens(output);
+		Assert.Contains("[audio] Fit (listener paused)", output);
+		Assert.Contains(Label("Sound", "Off"), screens[0]);
+		Assert.Contains(Label("Taptic", "Off"), screens[0]);
+		Assert.Contains("[audio] Click\n", Part(output, "click soundButton", "show"));
+		Assert.Contains(Label("Sound", "On"), screens[1]);
+	}
+
+	[Fact]
+	public void LanguageListMarksTheCurrentOneAndAChoiceChangesEveryTextAtOnceAndIsKept()
+	{
+		using PlayerSession session = Played();
+		string output = Run(session, Launch + "click settingButton\nwait 1\nclick languageButton\nwait 1\nshow\nclick English\nshow\n"
+			+ "click CloseButton\nwait 1\nshow\nquit\n");
+		string[] screens = PlayerSession.Screens(output);
+		Assert.DoesNotContain("[panel] SettingUI", screens[0]);
+		Assert.Contains("[panel] LanguageUI\n  text Setting: \"" + T("Setting") + "\"", screens[0]);
+		Assert.Contains("  button ChineseSimplified #FF5D8F\n", screens[0]);
+		Assert.Contains("  button English\n", screens[0]);
+		// In the frame of the click: the list, home and the under-banner strip all speak English.
+		Assert.Contains("  button English #FF5D8F\n", screens[1]);
+		Assert.Contains("  button ChineseSimplified\n", screens[1]);
+		foreach (string entry in new[] { "Setting", "Language", "Challenge" })
+		{
+			Assert.Contains(T(entry, "English"), screens[1]);
+			Assert.DoesNotContain(T(entry), screens[1]);
+		}
+		Assert.DoesNotContain("[panel] LanguageUI", screens[2]);
+		Assert.Contains(Label("Language", "LanguageText", "English"), screens[2]);
+
+		// Chosen by the player, it outlasts the launch's Simplified Chinese.
+		screens = PlayerSession.Screens(Run(session, Launch + "show\nquit\n"));
+		Assert.Contains("\"" + T("Challenge", "English") + "\"", screens[0]);
+	}
+
+	[Fact]
+	public void RestoreOnAndroidIsNotSupportedAlertsAndUnblocksOfflineItDoesNothing()
+	{
+		using PlayerSession session = Played();
+		string output = Run(session, Launch + "click settingButton\nwait 1\nclick noAdsButton\nclick restoreButton\nwait 1\nclick closeButton\nwait 1\n"
+			+ "network off\nclick settingButton\nwait 1\nclick restoreButton\nwait 1\nclick closeButton\nwait 1\nshow\nquit\n");
+		// The settings' no-ads button is hidden by the game, so its purchase is not offered.
+		Assert.Contains("[input] noAdsButton is not clickable", output);
+		string online = Part(output, "click restoreButton", "click closeButton");
+		Assert.Contains("[java] com.galdabex.mobilenative.MobileNative.showLoading()\n", online);
+		Assert.Contains("RestorePurchases FAIL. Not supported on this platform. Current = Android", online);
+		Assert.Contains("MobileNative.alert(\"MobileNative\", \"Purchase Failed\", \"Restore failed.\", \"OK\"", online);
+		Assert.Contains("[java] com.galdabex.mobilenative.MobileNative.hideLoading()\n", online);
+		int offline = output.IndexOf("> network off");
+		Assert.DoesNotContain("[java]", Part(output, "click restoreButton", "click closeButton", offline));
+		// Unblocked both times: the close button gets its clicks and settings are gone.
+		Assert.DoesNotContain("covered by", output);
+		Assert.DoesNotContain("[panel] SettingUI", PlayerSession.Screens(output)[0]);
+	}
+
+	[Fact]
+	public void KeyCOffersCoinsAddedOnConfirmAndKeyRWipesTheSaveAndQuits()
+	{
+		using PlayerSession session = Played();
+		string[] screens = PlayerSession.Screens(Run(session, Launch + "show\nkey C\nwait 1\nshow\nclick ConfirmButton\nwait 2\nshow\nquit\n"));
+		int coins = Coins(screens[0]);
+		Assert.Contains("[panel] ConfirmPopupUI\n  text Text: \"" + T("CoinReceived").Replace("<coin>", "10000") + "\"", screens[1]);
+		Assert.Equal(coins, Coins(screens[1]));
+		Assert.DoesNotContain("[panel] ConfirmPopupUI", screens[2]);
+		Assert.Equal(coins + 10000, Coins(screens[2]));
+
+		string output = Run(session, Launch + "show\nkey R\nwait 1\nquit\n");
+		Assert.Equal(coins + 10000, Coins(PlayerSession.Screens(output)[0]));
+		// The save is wiped and the run ends at once.
+		string reset = output.Substring(output.IndexOf("> key R"));
+		Assert.Contains("[app] quit\n", reset);
+		Assert.DoesNotContain("> wait 1", reset);
+		using (JsonDocument prefs = JsonDocument.Parse(session.Prefs()))
+		{
+			Assert.Empty(prefs.RootElement.EnumerateObject());
+		}
+		// The next run is a first run: the title tap starts the tutorial.
+		screens = PlayerSession.Screens(Run(session, Launch + "show\nquit\n"));
+		Assert.Contains("[panel] TutorialUI\n  text makeBiggerPlanet: \"" + T("MakeBiggerPlanet") + "\"", screens[0]);
+	}
+
+	[Fact]
+	public void BackKeyClosesPopupsListsAndPanelsInOrderThenAsksTheDeviceToLeave()
+	{
+		using PlayerSession session = Played();
+		string output = Run(session, Launch + "show\nkey C\nwait 1\nkey Escape\nwait 2\nshow\nclick rightArrow\nwait 1\nclick unlockButton\nwait 1\nshow\n"
+			+ "key Escape\nwait 1\nshow\nclick settingButton\nkey Escape\nwait 1\nclick languageButton\nwait 1\nshow\nkey Escape\nwait 1\nshow\n"
+			+ "key Escape\nwait 1\nclick challengeIcon\nwait 1\nshow\nkey Escape\nwait 1\nshow\nkey Escape\nquit\n");
+		string[] screens = PlayerSession.Screens(output);
+		int coins = Coins(screens[0]);
+		// The confirm popup is confirmed: the coins are added.
+		Assert.DoesNotContain("[panel] ConfirmPopupUI", screens[1]);
+		Assert.Equal(coins + 10000, Coins(screens[1]));
+		// The cancel popup (unlock a coin theme) is cancelled: nothing spent.
+		Assert.Contains("[panel] CancelPopupUI", screens[2]);
+		Assert.DoesNotContain("[panel] CancelPopupUI", screens[3]);
+		Assert.Equal(coins + 10000, Coins(screens[3]));
+		// Escape while the opening settings block input does nothing; later it closes the list back to settings.
+		Assert.DoesNotContain("[audio]", Part(output, "key Escape", "wait 1", output.IndexOf("> click settingButton")));
+		Assert.Contains("[panel] LanguageUI", screens[4]);
+		Assert.DoesNotContain("[panel] LanguageUI", screens[5]);
+		Assert.Contains("[panel] SettingUI", screens[5]);
+		Assert.Contains("[panel] ChallengeUI", screens[6]);
+		Assert.DoesNotContain("[panel] SettingUI", screens[6]);
+		Assert.DoesNotContain("[panel] ChallengeUI", screens[7]);
+		Assert.Contains("[panel] HomeUI", screens[7]);
+		Assert.DoesNotContain("[java]", output.Substring(0, output.LastIndexOf("> key Escape")));
+		Assert.Contains("[java] com.unity3d.player.UnityPlayer.onReturnButtonClicked()\n", output.Substring(output.LastIndexOf("> key Escape")));
+	}
+
+	[Fact]
+	public void BackKeyPausesARoundUntilAgainOrATapAndFocusPausesAndMutes()
+	{
+		using PlayerSession session = Played();
+		string output = Run(session, Launch + "focus off\nclick settingButton\nwait 1\nshow\nfocus on\nwait 1\nshow\nclick closeButton\nwait 1\n"
+			+ "click playButton\nwait 4\nkey Escape\nwait 0.5\nshow\nshow scene\nwait 1\nshow scene\nkey Escape\nwait 0.5\nshow\nshow scene\n"
+			+ "key Escape\nwait 0.5\ntap\nwait 0.5\nshow\nshow scene\nfocus off\nwait 0.5\nshow scene\nwait 1\nshow scene\nfocus on\nwait 0.5\nshow scene\nquit\n");
+		string[] screens = PlayerSession.Screens(output);
+		// Focus off at home: time stops (the panel does not open) and the click is not heard.
+		Assert.Contains("[audio] Click (muted)", Part(output, "click settingButton", "wait 1"));
+		Assert.DoesNotContain("[panel] SettingUI", screens[0]);
+		Assert.Contains("[panel] SettingUI", screens[1]);
+		// In a round Escape pauses: the pause panel, the falling ring still; again it resumes.
+		Assert.Contains("[panel] PauseUI", screens[2]);
+		Assert.Equal(Ring(output, 1), Ring(output, 2));
+		Assert.DoesNotContain("[panel] PauseUI", screens[3]);
+		Assert.NotEqual(Ring(output, 2), Ring(output, 3));
+		// Paused again, a tap resumes without dropping the ring.
+		Assert.Contains("[input] tap on Canvas/holder/PauseUI/", output);
+		Assert.DoesNotContain("[panel] PauseUI", screens[4]);
+		Assert.Contains("[panel] PlayUI\n  text currentScore: \"1\"", screens[4]);
+		Assert.NotEqual(Ring(output, 3), Ring(output, 4));
+		// Focus off stops the round with no panel; focus on goes on.
+		Assert.Equal(Ring(output, 5), Ring(output, 6));
+		Assert.NotEqual(Ring(output, 6), Ring(output, 7));
+	}
+}
