@@ -2,14 +2,14 @@ using System.Linq;
 using System.Text.Json;
 using Xunit;
 
-// Issue 11: settings, language, restore, reset and the debug keys, back key and focus; all from home.
+// Issue 11: settings, language, purchase and restore, keys C and R, back key and focus.
 public class SettingTests
 {
 	// The title tap on a folder whose tutorial was played: home is up at 13 s.
 	const string Launch = "wait 10\ntap\nwait 3\n";
 
-	// The shortest honest way home: a first run plays the tutorial (it ends, saved, at its fourth fit;
-	// a missed tap only puts the ring back), then every later run goes from the title to home.
+	// The shortest honest way home: a first run plays the tutorial (ends, saved, at its fourth fit; a miss
+	// only puts the ring back; 15-38 taps were needed in 100 runs), then later runs go from the title home.
 	static PlayerSession Played()
 	{
 		PlayerSession session = new PlayerSession();
@@ -25,7 +25,7 @@ public class SettingTests
 		return output;
 	}
 
-	// What the player printed from the command `from` (its first use after `start`) up to the command `to`.
+	// The output from command `from` (first use after `start`) up to the next command `to`.
 	static string Part(string output, string from, string to, int start = 0)
 	{
 		int a = output.IndexOf("> " + from + "\n", start);
@@ -53,14 +53,14 @@ public class SettingTests
 		Assert.Contains("[panel] SettingUI\n  text setting: \"" + T("Setting") + "\"", screens[0]);
 		Assert.Contains(Label("Sound", "On"), screens[0]);
 		Assert.Contains(Label("Taptic", "On"), screens[0]);
-		// Sound off pauses the listener: the sounds after it are not heard.
+		// Sound off pauses the listener: later sounds are not heard.
 		Assert.Contains("[audio] Click (listener paused)", Part(output, "click soundButton", "click tapticButton"));
 		Assert.Contains(Label("Sound", "Off"), screens[1]);
 		Assert.Contains(Label("Taptic", "Off"), screens[1]);
 		Assert.Contains("[url] http://localhost/facebook\n", Part(output, "click facebookLikeButton", "click closeButton"));
 		Assert.DoesNotContain("[panel] SettingUI", screens[2]);
 
-		// Both are saved: the next run starts silent and shows them off; sound on is heard again.
+		// Saved: the next run starts silent, both off; sound on is heard again.
 		output = Run(session, Launch + "click settingButton\nwait 1\nshow\nclick soundButton\nwait 1\nshow\nquit\n");
 		screens = PlayerSession.Screens(output);
 		Assert.Contains("[audio] Fit (listener paused)", output);
@@ -81,7 +81,7 @@ public class SettingTests
 		Assert.Contains("[panel] LanguageUI\n  text Setting: \"" + T("Setting") + "\"", screens[0]);
 		Assert.Contains("  button ChineseSimplified #FF5D8F\n", screens[0]);
 		Assert.Contains("  button English\n", screens[0]);
-		// In the frame of the click: the list, home and the under-banner strip all speak English.
+		// In the frame of the click the list, home and the strip speak English.
 		Assert.Contains("  button English #FF5D8F\n", screens[1]);
 		Assert.Contains("  button ChineseSimplified\n", screens[1]);
 		foreach (string entry in new[] { "Setting", "Language", "Challenge" })
@@ -115,6 +115,21 @@ public class SettingTests
 		// Unblocked both times: the close button gets its clicks and settings are gone.
 		Assert.DoesNotContain("covered by", output);
 		Assert.DoesNotContain("[panel] SettingUI", PlayerSession.Screens(output)[0]);
+	}
+
+	[Fact]
+	public void PaidNoAdsIsReceiptedAndVerifiedOnTheOnlyButtonThatBuysIt()
+	{
+		// Fit offers none (above; DataManager owns no-ads at every load): Integration's button is the way.
+		using PlayerSession session = new PlayerSession();
+		string output = session.Run("wait 1\nclick buyNoADSButton\nquit\n", "Integration",
+			find => PlayerSession.Call(find, "UnityEngine.Purchasing.UnityPurchasing", "MarkPaidForTest", "no_ads")).Replace("\r\n", "\n");
+		Assert.Contains("[store] no_ads paid\n", output);
+		Assert.Contains("[IAPManager] Receipt Information Store : GooglePlay\n", output);
+		Assert.Matches("Receipt Information JSon : \\{.*\"productId\":\"no_ads\"", output);
+		Assert.Contains("[verify] no_ads\n", output);
+		Assert.Contains("[IAPManager] : OnVerifyComplete : 0\n", output);
+		Assert.DoesNotContain("Purchase Failed", output);
 	}
 
 	[Fact]
@@ -159,7 +174,7 @@ public class SettingTests
 		Assert.Contains("[panel] CancelPopupUI", screens[2]);
 		Assert.DoesNotContain("[panel] CancelPopupUI", screens[3]);
 		Assert.Equal(coins + 10000, Coins(screens[3]));
-		// Escape while the opening settings block input does nothing; later it closes the list back to settings.
+		// Escape while opening settings blocks input does nothing; later it closes the list to settings.
 		Assert.DoesNotContain("[audio]", Part(output, "key Escape", "wait 1", output.IndexOf("> click settingButton")));
 		Assert.Contains("[panel] LanguageUI", screens[4]);
 		Assert.DoesNotContain("[panel] LanguageUI", screens[5]);
@@ -189,8 +204,11 @@ public class SettingTests
 		Assert.Equal(Ring(output, 1), Ring(output, 2));
 		Assert.DoesNotContain("[panel] PauseUI", screens[3]);
 		Assert.NotEqual(Ring(output, 2), Ring(output, 3));
-		// Paused again, a tap resumes without dropping the ring.
-		Assert.Contains("[input] tap on Canvas/holder/PauseUI/", output);
+		// Paused again, a tap resumes without dropping the ring (no fit, no miss).
+		string tap = Part(output, "tap", "show", output.IndexOf("[panel] PauseUI"));
+		Assert.Contains("[input] tap on Canvas/holder/PauseUI/", tap);
+		Assert.DoesNotContain("FitMelody", tap);
+		Assert.DoesNotContain("Fail", tap);
 		Assert.DoesNotContain("[panel] PauseUI", screens[4]);
 		Assert.Contains("[panel] PlayUI\n  text currentScore: \"1\"", screens[4]);
 		Assert.NotEqual(Ring(output, 3), Ring(output, 4));
