@@ -60,16 +60,19 @@ public static class TextScreen
 		{
 			TMPro.TextMeshProUGUI text = c as TMPro.TextMeshProUGUI;
 			Button button = c as Button;
+			Image image = c as Image;
+			// A button's own image shows only when tinted (a marked choice, a greyed one).
+			if (image != null && image.enabled && image.color.a > 0f && (t.GetComponent<Button>() == null || image.color != Color.white))
+			{
+				EngineHost.Print("  image " + t.name + " " + Hex(image.color));
+			}
 			if (text != null && text.enabled && text.color.a > 0f)
 			{
 				EngineHost.Print("  text " + t.name + ": \"" + (text.text ?? "").Replace("\n", "\\n") + "\"");
 			}
 			if (button != null && button.enabled && button.interactable)
 			{
-				// A button drawn in a colour (a marked choice, a greyed one) shows it; plain white ones don't.
-				Image image = t.GetComponent<Image>();
-				bool tinted = image != null && image.color.a > 0f && image.color != Color.white;
-				EngineHost.Print("  button " + t.name + (tinted ? " #" + Hex(image.color) : ""));
+				EngineHost.Print("  button " + t.name);
 			}
 			if (c is InputField field)
 			{
@@ -124,15 +127,15 @@ public static class TextScreen
 		}
 	}
 
-	static string Hex(Color c)
-	{
-		return string.Concat(new[] { c.r, c.g, c.b }.Select(v => Mathf.RoundToInt(Mathf.Clamp01(v) * 255).ToString("X2")));
-	}
-
 	static string F(float f)
 	{
 		string s = f.ToString("F2", Inv);
 		return s == "-0.00" ? "0.00" : s;
+	}
+
+	static string Hex(Color c)
+	{
+		return "#" + string.Concat(new[] { c.r, c.g, c.b }.Select(x => Mathf.RoundToInt(x * 255f).ToString("x2")));
 	}
 
 	static string V(Vector3 v)

@@ -9,7 +9,7 @@ public class SettingTests
 	const string Launch = "wait 10\ntap\nwait 3\n";
 
 	// The shortest honest way home: a first run plays the tutorial (ends, saved, at its fourth fit; a miss
-	// only puts the ring back; 15-38 taps were needed in 100 runs), then later runs go from the title home.
+	// only puts the ring back; 15-38 taps did it in 100 unseeded runs), then later runs go from the title home.
 	static PlayerSession Played()
 	{
 		PlayerSession session = new PlayerSession();
@@ -17,9 +17,10 @@ public class SettingTests
 		return session;
 	}
 
+	// With the engine's random numbers seeded, so every run swings the rings alike.
 	static string Run(PlayerSession session, string commands)
 	{
-		string output = session.Run(commands).Replace("\r\n", "\n");
+		string output = session.Run(commands, "Loader", find => PlayerSession.Call(find, "UnityEngine.Random", "InitState", 11)).Replace("\r\n", "\n");
 		Assert.DoesNotContain("\n[error]", output);
 		Assert.DoesNotContain("Exception", output);
 		return output;
@@ -38,6 +39,13 @@ public class SettingTests
 	static string Label(string name, string state, string language = "ChineseSimplified") =>
 		"\"" + T(name, language) + "<b><color=#ff5d8f> " + T(state, language) + "\"";
 
+	// The lines of a panel that the screen shows.
+	static string Panel(string screen, string name)
+	{
+		Assert.Contains("[panel] " + name + "\n", screen);
+		return screen.Split("[panel] " + name + "\n")[1].Split("\n[")[0];
+	}
+
 	static int Coins(string screen) => int.Parse(screen.Split("text currentCoin: \"")[1].Split('"')[0]);
 
 	// The falling ring's line of `show scene` (its place and turn) after the command's n-th use.
@@ -50,7 +58,7 @@ public class SettingTests
 		string output = Run(session, Launch + "click settingButton\nwait 1\nshow\nclick soundButton\nwait 1\nclick tapticButton\nwait 1\nshow\n"
 			+ "click facebookLikeButton\nwait 1\nclick closeButton\nwait 1\nshow\nquit\n");
 		string[] screens = PlayerSession.Screens(output);
-		Assert.Contains("[panel] SettingUI\n  text setting: \"" + T("Setting") + "\"", screens[0]);
+		Assert.Contains("text setting: \"" + T("Setting") + "\"", Panel(screens[0], "SettingUI"));
 		Assert.Contains(Label("Sound", "On"), screens[0]);
 		Assert.Contains(Label("Taptic", "On"), screens[0]);
 		// Sound off pauses the listener: later sounds are not heard.
@@ -78,12 +86,12 @@ public class SettingTests
 			+ "click CloseButton\nwait 1\nshow\nquit\n");
 		string[] screens = PlayerSession.Screens(output);
 		Assert.DoesNotContain("[panel] SettingUI", screens[0]);
-		Assert.Contains("[panel] LanguageUI\n  text Setting: \"" + T("Setting") + "\"", screens[0]);
-		Assert.Contains("  button ChineseSimplified #FF5D8F\n", screens[0]);
-		Assert.Contains("  button English\n", screens[0]);
+		Assert.Contains("text Setting: \"" + T("Setting") + "\"", Panel(screens[0], "LanguageUI"));
+		Assert.Contains("  image ChineseSimplified #ff5d8f\n  button ChineseSimplified\n", screens[0]);
+		Assert.DoesNotContain("image English", screens[0]);
 		// In the frame of the click the list, home and the strip speak English.
-		Assert.Contains("  button English #FF5D8F\n", screens[1]);
-		Assert.Contains("  button ChineseSimplified\n", screens[1]);
+		Assert.Contains("  image English #ff5d8f\n  button English\n", screens[1]);
+		Assert.DoesNotContain("image ChineseSimplified", screens[1]);
 		foreach (string entry in new[] { "Setting", "Language", "Challenge" })
 		{
 			Assert.Contains(T(entry, "English"), screens[1]);
@@ -138,7 +146,7 @@ public class SettingTests
 		using PlayerSession session = Played();
 		string[] screens = PlayerSession.Screens(Run(session, Launch + "show\nkey C\nwait 1\nshow\nclick ConfirmButton\nwait 2\nshow\nquit\n"));
 		int coins = Coins(screens[0]);
-		Assert.Contains("[panel] ConfirmPopupUI\n  text Text: \"" + T("CoinReceived").Replace("<coin>", "10000") + "\"", screens[1]);
+		Assert.Contains("text Text: \"" + T("CoinReceived").Replace("<coin>", "10000") + "\"", Panel(screens[1], "ConfirmPopupUI"));
 		Assert.Equal(coins, Coins(screens[1]));
 		Assert.DoesNotContain("[panel] ConfirmPopupUI", screens[2]);
 		Assert.Equal(coins + 10000, Coins(screens[2]));
@@ -155,7 +163,7 @@ public class SettingTests
 		}
 		// The next run is a first run: the title tap starts the tutorial.
 		screens = PlayerSession.Screens(Run(session, Launch + "show\nquit\n"));
-		Assert.Contains("[panel] TutorialUI\n  text makeBiggerPlanet: \"" + T("MakeBiggerPlanet") + "\"", screens[0]);
+		Assert.Contains("text makeBiggerPlanet: \"" + T("MakeBiggerPlanet") + "\"", Panel(screens[0], "TutorialUI"));
 	}
 
 	[Fact]
@@ -210,7 +218,7 @@ public class SettingTests
 		Assert.DoesNotContain("FitMelody", tap);
 		Assert.DoesNotContain("Fail", tap);
 		Assert.DoesNotContain("[panel] PauseUI", screens[4]);
-		Assert.Contains("[panel] PlayUI\n  text currentScore: \"1\"", screens[4]);
+		Assert.Contains("text currentScore: \"1\"", Panel(screens[4], "PlayUI"));
 		Assert.NotEqual(Ring(output, 3), Ring(output, 4));
 		// Focus off stops the round with no panel; focus on goes on.
 		Assert.Equal(Ring(output, 5), Ring(output, 6));
