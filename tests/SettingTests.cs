@@ -8,8 +8,8 @@ public class SettingTests
 	// The title tap on a folder whose tutorial was played: home is up at 13 s.
 	const string Launch = "wait 10\ntap\nwait 3\n";
 
-	// The shortest honest way home: a first run plays the tutorial (ends, saved, at its fourth fit; a miss
-	// only puts the ring back; 15-38 taps did it in 100 unseeded runs), then later runs go from the title home.
+	// The shortest way home: a first run plays the tutorial (saved at its fourth fit; a miss only puts the
+	// ring back; 15-38 taps in 100 unseeded runs), then later runs go from the title to home.
 	static PlayerSession Played()
 	{
 		PlayerSession session = new PlayerSession();
@@ -17,7 +17,7 @@ public class SettingTests
 		return session;
 	}
 
-	// With the engine's random numbers seeded, so every run swings the rings alike.
+	// Seeded: every run swings the rings alike.
 	static string Run(PlayerSession session, string commands)
 	{
 		string output = session.Run(commands, "Loader", find => PlayerSession.Call(find, "UnityEngine.Random", "InitState", 11)).Replace("\r\n", "\n");
@@ -26,7 +26,7 @@ public class SettingTests
 		return output;
 	}
 
-	// The output from command `from` (first use after `start`) up to the next command `to`.
+	// The output from command `from` (first after `start`) to the next `to`.
 	static string Part(string output, string from, string to, int start = 0)
 	{
 		int a = output.IndexOf("> " + from + "\n", start);
@@ -35,11 +35,10 @@ public class SettingTests
 
 	static string T(string entry, string language = "ChineseSimplified") => PlayerSession.DataText(entry, language);
 
-	// A settings label: name, then the state in the pink bold tag.
+	// A settings label: name, then the state in the pink tag.
 	static string Label(string name, string state, string language = "ChineseSimplified") =>
 		"\"" + T(name, language) + "<b><color=#ff5d8f> " + T(state, language) + "\"";
 
-	// The lines of a panel that the screen shows.
 	static string Panel(string screen, string name)
 	{
 		Assert.Contains("[panel] " + name + "\n", screen);
@@ -48,7 +47,7 @@ public class SettingTests
 
 	static int Coins(string screen) => int.Parse(screen.Split("text currentCoin: \"")[1].Split('"')[0]);
 
-	// The falling ring's line of `show scene` (its place and turn) after the command's n-th use.
+	// The falling ring's place and turn in the n-th `show scene`.
 	static string Ring(string output, int n) => output.Split("> show scene\n")[n].Split('\n').First(l => l.StartsWith("BlockHolder/"));
 
 	[Fact]
