@@ -61,7 +61,8 @@ public static class TextScreen
 			TMPro.TextMeshProUGUI text = c as TMPro.TextMeshProUGUI;
 			Button button = c as Button;
 			Image image = c as Image;
-			if (image != null && image.enabled && image.color.a > 0f && t.GetComponent<Button>() == null)
+			// A button's own image shows only when tinted (a marked choice, a greyed one).
+			if (image != null && image.enabled && image.color.a > 0f && (t.GetComponent<Button>() == null || image.color != Color.white))
 			{
 				EngineHost.Print("  image " + t.name + " " + Hex(image.color));
 			}
