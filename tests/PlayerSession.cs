@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
-using System.Text;
 using System.Text.Json;
 
 // Runs the player's host in-process, in a fresh collectible load context per run (the scripts keep static
@@ -18,10 +17,17 @@ public sealed class PlayerSession : IDisposable
 	// by full name (e.g. to call UnityEngine.Purchasing.UnityPurchasing.MarkPaidForTest).
 	public string Run(string commands, string scene = "Loader", Action<Func<string, Type>> setup = null)
 	{
-		return Run(new StringReader(commands), scene, setup, new StringWriter());
+		return Run(output => new StringReader(commands), scene, setup);
 	}
 
-	string Run(TextReader commands, string scene, Action<Func<string, Type>> setup, StringWriter output)
+	// Like Run, but each command comes from next, given what the player printed since the last one;
+	// null ends the input.
+	public string Run(Func<string, string> next, string scene = "Loader", Action<Func<string, Type>> setup = null)
+	{
+		return Run(output => new Asking(output.GetStringBuilder(), next), scene, setup);
+	}
+
+	string Run(Func<StringWriter, TextReader> input, string scene, Action<Func<string, Type>> setup)
 	{
 		Context context = new Context();
 		try
@@ -29,27 +35,14 @@ public sealed class PlayerSession : IDisposable
 			Assembly[] own = Own.Select(n => context.LoadFromAssemblyName(new AssemblyName(n))).ToArray();
 			Func<string, Type> find = name => own.Select(a => a.GetType(name)).First(t => t != null);
 			setup?.Invoke(find);
-			find("PlayerHost").GetMethod("Run").Invoke(null, new object[] { scene, commands, output, DataPath });
+			StringWriter output = new StringWriter();
+			find("PlayerHost").GetMethod("Run").Invoke(null, new object[] { scene, input(output), output, DataPath });
 			return output.ToString();
 		}
 		finally
 		{
 			context.Unload();
 		}
-	}
-
-	// Like Run, but each command comes from next(what was printed since the last command); null ends the run.
-	public string Run(Func<string, string> next, string scene = "Loader", Action<Func<string, Type>> setup = null)
-	{
-		StringWriter output = new StringWriter();
-		int seen = 0;
-		return Run(new Driven(() =>
-		{
-			StringBuilder all = output.GetStringBuilder();
-			string since = all.ToString(seen, all.Length - seen);
-			seen = all.Length;
-			return next(since);
-		}), scene, setup, output);
 	}
 
 	public static object Call(Func<string, Type> find, string type, string method, params object[] args)
@@ -89,18 +82,23 @@ public sealed class PlayerSession : IDisposable
 		}
 	}
 
-	sealed class Driven : TextReader
+	sealed class Asking : TextReader
 	{
-		readonly Func<string> next;
+		readonly System.Text.StringBuilder output;
+		readonly Func<string, string> next;
+		int seen;
 
-		public Driven(Func<string> next)
+		public Asking(System.Text.StringBuilder output, Func<string, string> next)
 		{
+			this.output = output;
 			this.next = next;
 		}
 
 		public override string ReadLine()
 		{
-			return next();
+			string since = output.ToString(seen, output.Length - seen);
+			seen = output.Length;
+			return next(since);
 		}
 	}
 
