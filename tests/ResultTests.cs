@@ -21,8 +21,8 @@ public class ResultTests
 		string output = Play(session, "wait 10\ntap\nwait 3\nfits 29\nuntil [audio] Count\nshow\nwait 1\nshow\n"
 			+ "click WatchAdButton\nuntil SaveLife:Ads\nwait 1\nshow\nfits 1\nshow\nuntil ShowResult\nwait 1\nshow\nquit\n");
 		string[] screens = PlayerSession.Screens(output);
-		Assert.Contains("[panel] SaveLifeUI\n  text Count: \"5\"\n  button WatchAdButton\n", screens[0]);
-		Assert.Contains("  text WatchAd: \"" + PlayerSession.DataText("SaveLife") + "  <sprite=4>\"\n  button skipButton\n", screens[0]);
+		Assert.Contains("[panel] SaveLifeUI\n", screens[0]);
+		Assert.Contains("  text Count: \"5\"\n  button WatchAdButton\n  text WatchAd: \"" + PlayerSession.DataText("SaveLife") + "  <sprite=4>\"\n  button skipButton\n", screens[0]);
 		Assert.Contains("text Count: \"4\"", screens[1]);
 		Assert.Contains("[ads] reward video watched", output);
 		// Continued: the offer is gone, the round goes on and takes a fit.
