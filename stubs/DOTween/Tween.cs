@@ -368,10 +368,9 @@ namespace DG.Tweening
 		static void Render(Tween t, float local, bool forward)
 		{
 			float lt = local - t.delay;
-			// A zero-length step keeps its end value while played back too (a Yoyo of two such fades blinks).
 			if (lt >= 0)
 			{
-				t.Goto(lt, true);
+				t.Goto(lt, forward);
 			}
 			else if (!forward && t.started)
 			{
