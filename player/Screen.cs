@@ -34,7 +34,7 @@ public static class TextScreen
 	// Walks the hierarchy; each active CanvasGroup with effective alpha above 0 is a panel.
 	static void Panels(Transform t, float alpha)
 	{
-		if (!t.gameObject.activeSelf)
+		if (!t.gameObject.activeSelf || Flat(t))
 		{
 			return;
 		}
@@ -61,7 +61,12 @@ public static class TextScreen
 			TMPro.TextMeshProUGUI text = c as TMPro.TextMeshProUGUI;
 			Button button = c as Button;
 			Image image = c as Image;
-			// A filled image (the life heart) shows how full it is.
+			// A button's own image shows only when tinted (a marked choice, a greyed one).
+			if (image != null && image.enabled && image.color.a > 0f && (t.GetComponent<Button>() == null || image.color != Color.white))
+			{
+				EngineHost.Print("  image " + t.name + " " + Hex(image.color));
+			}
+			// A partly filled image (the life heart) shows how full it is.
 			if (image != null && image.enabled && image.fillAmount < 1f)
 			{
 				EngineHost.Print("  fill " + t.name + " " + F(image.fillAmount));
@@ -74,23 +79,34 @@ public static class TextScreen
 			{
 				EngineHost.Print("  button " + t.name);
 			}
+			if (c is InputField field)
+			{
+				EngineHost.Print("  field " + t.name + ": \"" + field.text + "\"");
+			}
 		}
 		for (int i = 0; i < t.childCount; i++)
 		{
 			Transform child = t.GetChild(i);
-			if (child.gameObject.activeSelf && child.GetComponent<CanvasGroup>() == null)
+			if (child.gameObject.activeSelf && !Flat(child) && child.GetComponent<CanvasGroup>() == null)
 			{
 				Contents(child);
 			}
 		}
 	}
 
+	// Scaled to nothing on either screen axis: not on screen (HomeUI hides its buttons so).
+	static bool Flat(Transform t)
+	{
+		return t.localScale.x == 0f || t.localScale.y == 0f;
+	}
+
+	// Each active 3D object with a Renderer, Camera or Animator; its colour and texture, its animation state.
 	public static void ShowScene()
 	{
 		foreach (Component c in SceneKit.LiveComponents())
 		{
-			if (!(c is Renderer || c is Camera) || !c.gameObject.activeInHierarchy
-				|| c.GetComponents<Component>().First(k => k is Renderer || k is Camera) != c)
+			if (!(c is Renderer || c is Camera || (c is Animator && !(c.transform is RectTransform))) || !c.gameObject.activeInHierarchy
+				|| c.GetComponents<Component>().First(k => k is Renderer || k is Camera || k is Animator) != c)
 			{
 				continue;
 			}
@@ -99,7 +115,7 @@ public static class TextScreen
 			Renderer r = c.GetComponent<Renderer>();
 			if (r != null && r.sharedMaterial != null)
 			{
-				Color k = r.sharedMaterial.color;
+				Color k = TopColor(r.sharedMaterial);
 				line += " color (" + F(k.r) + ", " + F(k.g) + ", " + F(k.b) + ", " + F(k.a) + ")";
 				Texture texture = r.sharedMaterial.mainTexture;
 				if (texture != null && !string.IsNullOrEmpty(texture.name))
@@ -113,14 +129,37 @@ public static class TextScreen
 					line += " overlay (" + F(o.x) + ", " + F(o.y) + ")";
 				}
 			}
+			Animator animator = c.GetComponent<Animator>();
+			if (animator != null)
+			{
+				line += " state " + animator.CurrentState + (animator.enabled ? "" : " (stopped)");
+			}
 			EngineHost.Print(line);
 		}
+	}
+
+	// The colour seen on top: a gradient's upper colour (the background), a tint (scene particles), else the main colour.
+	static Color TopColor(Material m)
+	{
+		foreach (string name in new[] { "_UpperColor", "_TintColor" })
+		{
+			if (m.HasProperty(name))
+			{
+				return m.GetColor(name);
+			}
+		}
+		return m.color;
 	}
 
 	static string F(float f)
 	{
 		string s = f.ToString("F2", Inv);
 		return s == "-0.00" ? "0.00" : s;
+	}
+
+	static string Hex(Color c)
+	{
+		return "#" + string.Concat(new[] { c.r, c.g, c.b }.Select(x => Mathf.RoundToInt(x * 255f).ToString("x2")));
 	}
 
 	static string V(Vector3 v)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -242,18 +243,20 @@ public class RoundTests
 
 	static string Drive(PlayerSession session, Func<Func<string>, IEnumerable<string>> script)
 	{
-		string seen = "";
-		IEnumerator<string> steps = Expand(script(() => seen), () => seen).GetEnumerator();
-		return session.Run(o =>
+		StringBuilder all = new StringBuilder();
+		string last = "";
+		IEnumerator<string> steps = Expand(script(() => all.ToString()), () => last).GetEnumerator();
+		return session.Run(since =>
 		{
-			seen = o;
+			all.Append(since);
+			last = since;
 			return steps.MoveNext() ? steps.Current : null;
 		}, "Loader", find => PlayerSession.Call(find, "UnityEngine.Random", "InitState", 7)).Replace("\r\n", "\n");
 	}
 
 	// "await TEXT": single frames until TEXT is printed; "fit": the same until the rings line up (the guide sounds,
-	// or the current ring is lit: lined up since the last fit), then a tap.
-	static IEnumerable<string> Expand(IEnumerable<string> steps, Func<string> output)
+	// or the current ring is lit: lined up since the last fit), then a tap. last() is what the last command printed.
+	static IEnumerable<string> Expand(IEnumerable<string> steps, Func<string> last)
 	{
 		foreach (string step in steps)
 		{
@@ -263,18 +266,21 @@ public class RoundTests
 				continue;
 			}
 			string text = step == "fit" ? Guide : step.Substring(6);
-			int from = output().Length;
-			for (int frame = 1; output().IndexOf(text, from, StringComparison.Ordinal) < 0 && frame < 7200; frame++)
+			for (int frame = 1; frame < 7200; frame++)
 			{
 				if (step == "fit" && frame % 30 == 0)
 				{
 					yield return "show scene";
-					if (Rings(Scenes(output())[^1])[0].Color == "1.00, 0.95, 0.75")
+					if (Rings(last())[0].Color == "1.00, 0.95, 0.75")
 					{
 						break;
 					}
 				}
 				yield return "wait 0.02";
+				if (last().Contains(text))
+				{
+					break;
+				}
 			}
 			if (step == "fit")
 			{
