@@ -6,8 +6,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// A normal round from home: start, swing and fall, fits, misses, game over, pause. Each test plays the
-// tutorial on a fresh folder first (the only way to home), then plays a second run from the title.
+// A normal round from home. Each test plays the tutorial on a fresh folder first (the way to home), then a
+// second run from the title.
 public class RoundTests
 {
 	const string Fit = "[audio] Fit\n", Guide = "[audio] FitGuide";
@@ -21,7 +21,7 @@ public class RoundTests
 		Assert.Contains("  button playButton\n", screens[0]);
 		Assert.Contains("[audio] Start\n", output);
 		Assert.NotEqual(HomeRings(scenes[0]), HomeRings(scenes[1]));
-		// A tap before the intro ends (phase Starting) neither fits nor misses; once Waiting, one does.
+		// A tap in the intro (phase Starting) neither fits nor misses; once Waiting, one does.
 		string early = Between(output, "> click playButton", "> tap\n", "> show\n");
 		Assert.DoesNotContain(Fit, early);
 		Assert.DoesNotContain("FailSmall", early);
@@ -38,7 +38,7 @@ public class RoundTests
 			.OrderByDescending(m => Number(m.Groups[1].Value)).Select(m => Number(m.Groups[2].Value)).ToArray();
 		Assert.Equal(5, sad.Length);
 		Assert.True(sad.Zip(sad.Skip(1), (x, y) => x > y).All(b => b));
-		// Formats: the rings below sit lower, smaller and darker (the current one is lit or greyed by the fit check).
+		// Formats: the rings below sit lower, smaller and darker (the current one's colour is the fit check's).
 		for (int i = 1; i < rings.Count; i++)
 		{
 			Assert.True(rings[i].Y < rings[i - 1].Y && rings[i].Scale < rings[i - 1].Scale && (i == 1 || rings[i].Grey < rings[i - 1].Grey));
@@ -57,7 +57,7 @@ public class RoundTests
 		Assert.NotEqual(0, Turn(a[2], b[2]));
 		Assert.NotEqual(0, Turn(a[3], b[3]));
 		Assert.Equal(0, Turn(a[4], b[4]));
-		// The life heart shows the gap (the current ring's bottom to the next ring's top) over 3.
+		// The life heart shows the gap (current ring's bottom to the next one's top) over 3.
 		Assert.Equal((b[0].Y - 1 - b[1].Y) / 3, Number(Regex.Match(PlayerSession.Screens(output)[0], @"fill heartImage (\S+)").Groups[1].Value), 2);
 		// The pair lines up every 45 degrees of 105 turned: at most 6 times in 2.5 s, one sound each.
 		int guides = Regex.Matches(Between(output, "> click playButton", "> wait 2.5\n", "> show\n"), Regex.Escape(Guide)).Count;
@@ -76,7 +76,7 @@ public class RoundTests
 		// The combo climbs the melody a note per fit.
 		Assert.Equal(new[] { "", " pitch 1.12", " pitch 1.26", " pitch 1.33", " pitch 1.5" },
 			Regex.Matches(round, @"\[audio\] FitMelody(.*)\n").Select(m => m.Groups[1].Value));
-		// Five rings fitted into one another, five queued below, each with a sad creature; six happy ones.
+		// Five rings fitted one into another, five queued, each with a sad creature; six happy ones.
 		Assert.Single(Regex.Matches(scenes[^1], @"BlockHolder/(\w+\(Clone\)/){5}PlanetA\(Clone\)/OuterBlock"));
 		Assert.Equal(6, Rings(scenes[^1]).Count);
 		Assert.Equal(6, Regex.Matches(scenes[^1], @"CreatureHolder/Bunny\(Clone\)/Body").Count);
@@ -168,7 +168,7 @@ public class RoundTests
 
 	static string[] Scenes(string output) => output.Split("> show scene\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 
-	// The round's rings from `show scene`, top to bottom (the fitted ones inside the current are skipped).
+	// The round's rings from `show scene`, top to bottom (not those fitted inside the current one).
 	static List<Ring> Rings(string scene)
 	{
 		return Regex.Matches(scene, @"^BlockHolder/(\w+)\(Clone\)/OuterBlock pos \(\S+ (\S+), \S+\) rot \(\S+ (\S+), \S+\) scale \((\S+), \S+ \S+\) color \((\S+ \S+ [^,]+),", RegexOptions.Multiline)
