@@ -2,11 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
+using static PlayerSession;
 
 public class ChallengeTests
 {
 	const string Open = "image trophy #565656", Cleared = "image trophy #ffffff", Locked = "image locked #ffffff";
-	const string Launch = "wait 10\ntap\nwait 3\n", Challenges = "click challengeIcon\nwait 1\n";
+	const string Launch = Home, Challenges = "click challengeIcon\nwait 1\n";
 
 	[Fact]
 	public void OpenShowsTenChallengesOnlyTheFirstOpenAndCloseOrBackKeyReturnsHome()
@@ -26,7 +27,7 @@ public class ChallengeTests
 	{
 		using PlayerSession session = Tutored();
 		string output = Run(session, last => Steps(Launch + Challenges + "click challenge02\nwait 1\nshow\nclick challenge01\nwait 3\nshow")
-			.Concat(Play(last, Ended)).Concat(Steps("wait 2\nshow\nwait 0.1\nshow")).Concat(Leave(last)).Concat(Steps("show\nquit")));
+			.Concat(Fits(last, Ended)).Concat(Steps("wait 2\nshow\nwait 0.1\nshow")).Concat(Leave(last)).Concat(Steps("show\nquit")));
 		string[] screens = PlayerSession.Screens(output);
 		Assert.DoesNotContain("[audio] Click", output.Split("> click challenge02")[1].Split("> show")[0]);
 		Assert.DoesNotContain("[panel] PlayUI", screens[0]);
@@ -47,7 +48,7 @@ public class ChallengeTests
 	{
 		using PlayerSession session = Tutored();
 		int fits = 0;
-		string output = Run(session, last => Steps(Launch + Challenges + "click challenge01").Concat(Play(last, s => (fits += s.Split("[audio] Fit\n").Length - 1) == 2))
+		string output = Run(session, last => Steps(Launch + Challenges + "click challenge01").Concat(Fits(last, s => (fits += s.Split("[audio] Fit\n").Length - 1) == 2))
 			.Concat(Steps("wait 40\nshow\nwait 0.1\nshow\nshow scene")).Concat(Leave(last)).Concat(Steps("show\nquit")));
 		string[] screens = PlayerSession.Screens(output);
 		Assert.Contains("progression Fail Challenge 3\n", output);
@@ -80,57 +81,10 @@ public class ChallengeTests
 		Assert.Contains("text currentTheme: \"6\"", PlayerSession.Screens(Run(session, Launch + "show\nquit"))[0]);
 	}
 
-	// A save past the tutorial: its rounds fitted as the rings line up until it saves.
-	static PlayerSession Tutored()
-	{
-		PlayerSession session = new PlayerSession();
-		Run(session, last => Steps("wait 10\ntap\nwait 5").Concat(Play(last, s => s.Contains("Player Data Saved"))).Concat(Steps("quit")));
-		return session;
-	}
+	// Seeded, so the rings swing alike on every run.
+	static string Run(PlayerSession session, string commands) => session.Plan(last => Steps(commands), 7);
 
-	// Runs with the engine's random numbers seeded, so the rings swing alike on every run.
-	static string Run(PlayerSession session, string commands)
-	{
-		return Run(session, last => Steps(commands));
-	}
-
-	// Runs a plan of commands that may read what the player printed for the last one.
-	static string Run(PlayerSession session, Func<Func<string>, IEnumerable<string>> plan)
-	{
-		string last = "";
-		IEnumerator<string> steps = plan(() => last).GetEnumerator();
-		return session.Run(output =>
-		{
-			last = output;
-			return steps.MoveNext() ? steps.Current : null;
-		}, "Loader", find => PlayerSession.Call(find, "UnityEngine.Random", "InitState", 7));
-	}
-
-	static IEnumerable<string> Steps(string commands)
-	{
-		return commands.Split('\n', StringSplitOptions.RemoveEmptyEntries);
-	}
-
-	// Frame by frame, tapping when the rings line up (the FitGuide sound), until done holds for a command's output.
-	static IEnumerable<string> Play(Func<string> last, Func<string, bool> done)
-	{
-		for (int frame = 0; frame < 30000; frame++)
-		{
-			yield return "wait 0.02";
-			if (done(last()))
-			{
-				yield break;
-			}
-			if (last().Contains("[audio] FitGuide"))
-			{
-				yield return "tap";
-				if (done(last()))
-				{
-					yield break;
-				}
-			}
-		}
-	}
+	static string Run(PlayerSession session, Func<Func<string>, IEnumerable<string>> plan) => session.Plan(plan, 7);
 
 	static bool Ended(string output)
 	{
@@ -144,7 +98,7 @@ public class ChallengeTests
 		for (int round = 0; round < 5 && !won; round++)
 		{
 			yield return "click challenge" + challenge.ToString("00");
-			foreach (string step in Play(last, s => (won = s.Contains("progression Complete")) || Ended(s)).Concat(Leave(last)))
+			foreach (string step in Fits(last, s => (won = s.Contains("progression Complete")) || Ended(s)).Concat(Leave(last)))
 			{
 				yield return step;
 			}

@@ -10,16 +10,7 @@ public class EffectSceneTests
 	static string Play(string commands, string scene)
 	{
 		using PlayerSession session = new PlayerSession();
-		string output = session.Run(commands, scene).Replace("\r\n", "\n");
-		Assert.DoesNotContain("[error]", output);
-		Assert.DoesNotContain("Exception", output);
-		return output;
-	}
-
-	// The text printed by each `show scene`, in order.
-	static string[] Scenes(string output)
-	{
-		return output.Split("> show scene\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+		return session.Checked(commands, scene);
 	}
 
 	// The line of `show scene` for that path ("" when the object is not shown).
@@ -37,7 +28,7 @@ public class EffectSceneTests
 	public void FitDropsTheRingInPlaysTheSoundAndRipplesTheLine()
 	{
 		string output = Play("wait 0.1\nshow scene\ngui Fit\nwait 0.5\nshow scene\nwait 1\nshow scene\nquit\n", "FitEffectTest");
-		string[] screens = Scenes(output);
+		string[] screens = PlayerSession.Scenes(output);
 		// Start: both rings unturned, the taking ring scaled to take the other.
 		Assert.StartsWith("InsertingBlock/OuterBlock pos (0.00, 0.00, 0.00) rot (0.00, 0.00, 0.00)", screens[0]);
 		Assert.Contains("TakingBlock/OuterBlock pos (0.00, -3.00, 0.00) rot (0.00, 0.00, 0.00) scale (1.25, 1.00, 1.25)", screens[0]);
@@ -82,7 +73,7 @@ public class EffectSceneTests
 	public void EachComponentShowsItsWorkAndTheUnDestroyerOutlivesTheLoad()
 	{
 		string output = Play("wait 1.5\nshow scene\nwait 2\nshow scene\nwait 4.5\nshow scene\nquit\n", "Components");
-		string[] screens = Scenes(output);
+		string[] screens = PlayerSession.Scenes(output);
 		string early = output.Split("> show scene\n")[0], later = output.Split("> show scene\n")[1];
 		// Awake/Start: EditorOnly hid its object, Guider destroyed its own; AutoDestroyer waits its 3 s.
 		Assert.Equal("", Line(screens[0], "EditorOnly"));

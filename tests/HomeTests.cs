@@ -11,10 +11,7 @@ public class HomeTests
 {
 	const string Frame = "wait 0.0167";
 
-	static void Seed(Func<string, Type> find)
-	{
-		PlayerSession.Call(find, "UnityEngine.Random", "InitState", 3);
-	}
+	static readonly Action<Func<string, Type>> Seed = PlayerSession.Seeded(3);
 
 	// What the last command printed.
 	static string Last(string output)
@@ -47,11 +44,6 @@ public class HomeTests
 	static string Colour(string scene, string path)
 	{
 		return Regex.Match(scene, "^" + Regex.Escape(path) + @" pos .* color (\([^)]*\))", RegexOptions.Multiline).Groups[1].Value;
-	}
-
-	static string[] Scenes(string output)
-	{
-		return output.Split("> show scene\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
 	}
 
 	// A first launch up to the round of the tutorial, then one frame a step. next may return a command for
@@ -120,7 +112,7 @@ public class HomeTests
 		Assert.DoesNotContain("[error]", probe);
 		Assert.DoesNotContain("[audio] Fail", probe);
 		Assert.True(guides.Count >= 2 && guides[1] - guides[0] > 2, string.Join(",", guides));
-		string[] scenes = Scenes(probe);
+		string[] scenes = PlayerSession.Scenes(probe);
 		// Rings of a round swing at full speed before the round waits for taps; while lined up at score 1
 		// the game runs at 0.2 (the second view is 15 frames after the first guide sound).
 		float normal = Turned(scenes[0], scenes[1]);
@@ -184,7 +176,7 @@ public class HomeTests
 			+ "network off\nclick leftArrow\nwait 1\nshow\nquit\n", "Loader", Seed);
 		Assert.DoesNotContain("[error]", output);
 		string[] screens = PlayerSession.Screens(output);
-		string[] scenes = Scenes(output);
+		string[] scenes = PlayerSession.Scenes(output);
 		Assert.Equal(5, screens.Length);
 		string unlock = PlayerSession.DataText("Unlock");
 		// Theme 1 (the default, owned): play and challenge icon, no way further left.
@@ -231,7 +223,7 @@ public class HomeTests
 		Assert.DoesNotContain("[error]", output);
 		Assert.Contains("[log] [Data Manager] Player Data Loaded.\n", output);
 		// The title centres the saved theme's ring.
-		Assert.Matches(@"/Cat\(Clone\)/Body pos \(0\.00, ", Scenes(output)[0]);
+		Assert.Matches(@"/Cat\(Clone\)/Body pos \(0\.00, ", PlayerSession.Scenes(output)[0]);
 		screens = PlayerSession.Screens(output);
 		Assert.DoesNotContain("TutorialUI", screens[0]);
 		Assert.Contains("text currentTheme: \"2\"\n  text totalTheme: \"6\"\n  button leftArrow\n  button rightArrow\n  button playButton\n  button challengeIcon\n  text text: \""

@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 using System.Text.Json;
+using System.Text.RegularExpressions;
+using Xunit;
 
 // Runs the player's host in-process, in a fresh collectible load context per run (the scripts keep static
 // state that only a new start resets), with its own persistent data folder; returns what it printed.
@@ -50,6 +53,71 @@ public sealed class PlayerSession : IDisposable
 		return find(type).GetMethod(method).Invoke(null, args);
 	}
 
+	// A setup seeding the engine's Random (seeded from the clock as on a device), so runs are alike.
+	public static Action<Func<string, Type>> Seeded(int seed)
+	{
+		return find => Call(find, "UnityEngine.Random", "InitState", seed);
+	}
+
+	// The title's tap on a folder past the tutorial: home is up at 13 s.
+	public const string Home = "wait 10\ntap\nwait 3\n";
+
+	// Run with line ends as "\n", failing on an exception or a printed error (only an error line where the
+	// game's own logged errors are expected: "[log] [error] ...").
+	public string Checked(string commands, string scene = "Loader", Action<Func<string, Type>> setup = null, bool logged = false)
+	{
+		string output = Run(commands, scene, setup).Replace("\r\n", "\n");
+		Assert.DoesNotMatch(logged ? @"(?m)^\[error\]" : @"\[error\]", output);
+		Assert.DoesNotContain("Exception", output);
+		return output;
+	}
+
+	// Runs a plan of commands, seeded; the plan may read what the player printed for the last command.
+	public string Plan(Func<Func<string>, IEnumerable<string>> plan, int seed)
+	{
+		string last = "";
+		IEnumerator<string> steps = plan(() => last).GetEnumerator();
+		return Run(output =>
+		{
+			last = output;
+			return steps.MoveNext() ? steps.Current : null;
+		}, "Loader", Seeded(seed));
+	}
+
+	public static IEnumerable<string> Steps(string commands)
+	{
+		return commands.Split('\n', StringSplitOptions.RemoveEmptyEntries);
+	}
+
+	// Frame by frame, tapping when the rings line up (the FitGuide sound), until done holds for a command's output.
+	public static IEnumerable<string> Fits(Func<string> last, Func<string, bool> done)
+	{
+		for (int frame = 0; frame < 30000; frame++)
+		{
+			yield return "wait 0.02";
+			if (done(last()))
+			{
+				yield break;
+			}
+			if (last().Contains("[audio] FitGuide"))
+			{
+				yield return "tap";
+				if (done(last()))
+				{
+					yield break;
+				}
+			}
+		}
+	}
+
+	// A new folder past the tutorial: its round fitted (seeded 7) as the rings line up until it saves.
+	public static PlayerSession Tutored()
+	{
+		PlayerSession session = new PlayerSession();
+		session.Plan(last => Steps("wait 10\ntap\nwait 5").Concat(Fits(last, s => s.Contains("Player Data Saved"))).Concat(Steps("quit")), 7);
+		return session;
+	}
+
 	// The saved PlayerPrefs (JSON), or "" before anything was saved.
 	public string Prefs()
 	{
@@ -69,6 +137,18 @@ public sealed class PlayerSession : IDisposable
 	public static string[] Screens(string output)
 	{
 		return output.Split("> show\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+	}
+
+	// The text printed by each `show scene`, in order.
+	public static string[] Scenes(string output)
+	{
+		return output.Split("> show scene\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+	}
+
+	// The coins on a screen's currentCoin text.
+	public static int Coins(string screen)
+	{
+		return int.Parse(Regex.Match(screen, "currentCoin: \"(\\d+)\"").Groups[1].Value);
 	}
 
 	public void Dispose()

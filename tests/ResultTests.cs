@@ -185,7 +185,7 @@ public class ResultTests
 			}
 			return line;
 		};
-		return session.Run(next, setup: find => find("UnityEngine.Random").GetMethod("InitState").Invoke(null, new object[] { 8 }));
+		return session.Run(next, setup: PlayerSession.Seeded(8));
 	}
 
 	// The saved player data (JSON), read through the game's obscured prefs.

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerSession;
 
 // A normal round from home. Each test plays the tutorial on a fresh folder first (the way to home), then a
 // second run from the title.
@@ -166,8 +167,6 @@ public class RoundTests
 
 	record Miss(double Gap, double Before, double Y, string After);
 
-	static string[] Scenes(string output) => output.Split("> show scene\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-
 	// The round's rings from `show scene`, top to bottom (not those fitted inside the current one).
 	static List<Ring> Rings(string scene)
 	{
@@ -220,25 +219,12 @@ public class RoundTests
 		yield return "show";
 	}
 
-	// Plays the tutorial on a fresh folder, then from the title to home and (unless asked not to) into a round,
+	// Past the tutorial (PlayerSession.Tutored, seeded alike), from the title to home and (unless asked not to) into a round,
 	// then the script's steps.
 	static string Round(Func<Func<string>, IEnumerable<string>> script, bool start = true)
 	{
-		using PlayerSession session = new PlayerSession();
-		Drive(session, o => Tutorial(o));
+		using PlayerSession session = Tutored();
 		return Drive(session, o => Steps("wait 10", "tap", "wait 3").Concat(start ? Steps("click playButton", "wait 1.5") : Steps()).Concat(script(o)));
-	}
-
-	static IEnumerable<string> Tutorial(Func<string> output)
-	{
-		yield return "wait 10";
-		yield return "tap";
-		yield return "wait 5.5";
-		// The title tap sounds Fit too; the tutorial ends after the third fit.
-		while (Regex.Matches(output(), Regex.Escape(Fit)).Count < 4)
-		{
-			yield return "fit";
-		}
 	}
 
 	static string Drive(PlayerSession session, Func<Func<string>, IEnumerable<string>> script)
@@ -251,7 +237,7 @@ public class RoundTests
 			all.Append(since);
 			last = since;
 			return steps.MoveNext() ? steps.Current : null;
-		}, "Loader", find => PlayerSession.Call(find, "UnityEngine.Random", "InitState", 7)).Replace("\r\n", "\n");
+		}, "Loader", Seeded(7)).Replace("\r\n", "\n");
 	}
 
 	// "await TEXT": single frames until TEXT is printed; "fit": the same until the rings line up (the guide sounds,

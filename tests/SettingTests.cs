@@ -1,30 +1,13 @@
 using System.Linq;
 using System.Text.Json;
 using Xunit;
+using static PlayerSession;
 
 // Issue 11: settings, language, purchase and restore, keys C and R, back key and focus.
 public class SettingTests
 {
-	// The title tap on a folder whose tutorial was played: home is up at 13 s.
-	const string Launch = "wait 10\ntap\nwait 3\n";
-
-	// The shortest way home: a first run plays the tutorial (saved at its fourth fit; a miss only puts the
-	// ring back; 15-38 taps in 100 unseeded runs), then later runs go from the title to home.
-	static PlayerSession Played()
-	{
-		PlayerSession session = new PlayerSession();
-		Run(session, "wait 10\ntap\nwait 6\n" + string.Concat(Enumerable.Repeat("tap\nwait 0.1\n", 200)) + "quit\n");
-		return session;
-	}
-
-	// Seeded: every run swings the rings alike.
-	static string Run(PlayerSession session, string commands)
-	{
-		string output = session.Run(commands, "Loader", find => PlayerSession.Call(find, "UnityEngine.Random", "InitState", 11)).Replace("\r\n", "\n");
-		Assert.DoesNotContain("\n[error]", output);
-		Assert.DoesNotContain("Exception", output);
-		return output;
-	}
+	// Seeded: every run swings the rings alike. The store logs its own errors.
+	static string Run(PlayerSession session, string commands) => session.Checked(commands, setup: Seeded(11), logged: true);
 
 	// The output from command `from` (first after `start`) to the next `to`.
 	static string Part(string output, string from, string to, int start = 0)
@@ -45,16 +28,14 @@ public class SettingTests
 		return screen.Split("[panel] " + name + "\n")[1].Split("\n[")[0];
 	}
 
-	static int Coins(string screen) => int.Parse(screen.Split("text currentCoin: \"")[1].Split('"')[0]);
-
 	// The falling ring's place and turn in the n-th `show scene`.
 	static string Ring(string output, int n) => output.Split("> show scene\n")[n].Split('\n').First(l => l.StartsWith("BlockHolder/"));
 
 	[Fact]
 	public void SettingsPanelTogglesSoundAndTapticSavedAndOpensTheFacebookLink()
 	{
-		using PlayerSession session = Played();
-		string output = Run(session, Launch + "click settingButton\nwait 1\nshow\nclick soundButton\nwait 1\nclick tapticButton\nwait 1\nshow\n"
+		using PlayerSession session = Tutored();
+		string output = Run(session, Home + "click settingButton\nwait 1\nshow\nclick soundButton\nwait 1\nclick tapticButton\nwait 1\nshow\n"
 			+ "click facebookLikeButton\nwait 1\nclick closeButton\nwait 1\nshow\nquit\n");
 		string[] screens = PlayerSession.Screens(output);
 		Assert.Contains("text setting: \"" + T("Setting") + "\"", Panel(screens[0], "SettingUI"));
@@ -68,7 +49,7 @@ public class SettingTests
 		Assert.DoesNotContain("[panel] SettingUI", screens[2]);
 
 		// Saved: the next run starts silent, both off; sound on is heard again.
-		output = Run(session, Launch + "click settingButton\nwait 1\nshow\nclick soundButton\nwait 1\nshow\nquit\n");
+		output = Run(session, Home + "click settingButton\nwait 1\nshow\nclick soundButton\nwait 1\nshow\nquit\n");
 		screens = PlayerSession.Screens(output);
 		Assert.Contains("[audio] Fit (listener paused)", output);
 		Assert.Contains(Label("Sound", "Off"), screens[0]);
@@ -80,8 +61,8 @@ public class SettingTests
 	[Fact]
 	public void LanguageListMarksTheCurrentOneAndAChoiceChangesEveryTextAtOnceAndIsKept()
 	{
-		using PlayerSession session = Played();
-		string output = Run(session, Launch + "click settingButton\nwait 1\nclick languageButton\nwait 1\nshow\nclick English\nshow\n"
+		using PlayerSession session = Tutored();
+		string output = Run(session, Home + "click settingButton\nwait 1\nclick languageButton\nwait 1\nshow\nclick English\nshow\n"
 			+ "click CloseButton\nwait 1\nshow\nquit\n");
 		string[] screens = PlayerSession.Screens(output);
 		Assert.DoesNotContain("[panel] SettingUI", screens[0]);
@@ -100,15 +81,15 @@ public class SettingTests
 		Assert.Contains(Label("Language", "LanguageText", "English"), screens[2]);
 
 		// Chosen by the player, it outlasts the launch's Simplified Chinese.
-		screens = PlayerSession.Screens(Run(session, Launch + "show\nquit\n"));
+		screens = PlayerSession.Screens(Run(session, Home + "show\nquit\n"));
 		Assert.Contains("\"" + T("Challenge", "English") + "\"", screens[0]);
 	}
 
 	[Fact]
 	public void RestoreOnAndroidIsNotSupportedAlertsAndUnblocksOfflineItDoesNothing()
 	{
-		using PlayerSession session = Played();
-		string output = Run(session, Launch + "click settingButton\nwait 1\nclick noAdsButton\nclick restoreButton\nwait 1\nclick closeButton\nwait 1\n"
+		using PlayerSession session = Tutored();
+		string output = Run(session, Home + "click settingButton\nwait 1\nclick noAdsButton\nclick restoreButton\nwait 1\nclick closeButton\nwait 1\n"
 			+ "network off\nclick settingButton\nwait 1\nclick restoreButton\nwait 1\nclick closeButton\nwait 1\nshow\nquit\n");
 		// The settings' no-ads button is hidden by the game, so its purchase is not offered.
 		Assert.Contains("[input] noAdsButton is not clickable", output);
@@ -142,15 +123,15 @@ public class SettingTests
 	[Fact]
 	public void KeyCOffersCoinsAddedOnConfirmAndKeyRWipesTheSaveAndQuits()
 	{
-		using PlayerSession session = Played();
-		string[] screens = PlayerSession.Screens(Run(session, Launch + "show\nkey C\nwait 1\nshow\nclick ConfirmButton\nwait 2\nshow\nquit\n"));
+		using PlayerSession session = Tutored();
+		string[] screens = PlayerSession.Screens(Run(session, Home + "show\nkey C\nwait 1\nshow\nclick ConfirmButton\nwait 2\nshow\nquit\n"));
 		int coins = Coins(screens[0]);
 		Assert.Contains("text Text: \"" + T("CoinReceived").Replace("<coin>", "10000") + "\"", Panel(screens[1], "ConfirmPopupUI"));
 		Assert.Equal(coins, Coins(screens[1]));
 		Assert.DoesNotContain("[panel] ConfirmPopupUI", screens[2]);
 		Assert.Equal(coins + 10000, Coins(screens[2]));
 
-		string output = Run(session, Launch + "show\nkey R\nwait 1\nquit\n");
+		string output = Run(session, Home + "show\nkey R\nwait 1\nquit\n");
 		Assert.Equal(coins + 10000, Coins(PlayerSession.Screens(output)[0]));
 		// The save is wiped and the run ends at once.
 		string reset = output.Substring(output.IndexOf("> key R"));
@@ -161,15 +142,15 @@ public class SettingTests
 			Assert.Empty(prefs.RootElement.EnumerateObject());
 		}
 		// The next run is a first run: the title tap starts the tutorial.
-		screens = PlayerSession.Screens(Run(session, Launch + "show\nquit\n"));
+		screens = PlayerSession.Screens(Run(session, Home + "show\nquit\n"));
 		Assert.Contains("text makeBiggerPlanet: \"" + T("MakeBiggerPlanet") + "\"", Panel(screens[0], "TutorialUI"));
 	}
 
 	[Fact]
 	public void BackKeyClosesPopupsListsAndPanelsInOrderThenAsksTheDeviceToLeave()
 	{
-		using PlayerSession session = Played();
-		string output = Run(session, Launch + "show\nkey C\nwait 1\nkey Escape\nwait 2\nshow\nclick rightArrow\nwait 1\nclick unlockButton\nwait 1\nshow\n"
+		using PlayerSession session = Tutored();
+		string output = Run(session, Home + "show\nkey C\nwait 1\nkey Escape\nwait 2\nshow\nclick rightArrow\nwait 1\nclick unlockButton\nwait 1\nshow\n"
 			+ "key Escape\nwait 1\nshow\nclick settingButton\nkey Escape\nwait 1\nclick languageButton\nwait 1\nshow\nkey Escape\nwait 1\nshow\n"
 			+ "key Escape\nwait 1\nclick challengeIcon\nwait 1\nshow\nkey Escape\nwait 1\nshow\nkey Escape\nquit\n");
 		string[] screens = PlayerSession.Screens(output);
@@ -197,8 +178,8 @@ public class SettingTests
 	[Fact]
 	public void BackKeyPausesARoundUntilAgainOrATapAndFocusPausesAndMutes()
 	{
-		using PlayerSession session = Played();
-		string output = Run(session, Launch + "focus off\nclick settingButton\nwait 1\nshow\nfocus on\nwait 1\nshow\nclick closeButton\nwait 1\n"
+		using PlayerSession session = Tutored();
+		string output = Run(session, Home + "focus off\nclick settingButton\nwait 1\nshow\nfocus on\nwait 1\nshow\nclick closeButton\nwait 1\n"
 			+ "click playButton\nwait 4\nkey Escape\nwait 0.5\nshow\nshow scene\nwait 1\nshow scene\nkey Escape\nwait 0.5\nshow\nshow scene\n"
 			+ "key Escape\nwait 0.5\ntap\nwait 0.5\nshow\nshow scene\nfocus off\nwait 0.5\nshow scene\nwait 1\nshow scene\nfocus on\nwait 0.5\nshow scene\nquit\n");
 		string[] screens = PlayerSession.Screens(output);

@@ -9,18 +9,9 @@ using Xunit;
 // and the native audio pause, run through the player's commands.
 public class TestSceneTests
 {
-	// What each `show scene` printed, in order.
-	static string[] SceneDumps(string output)
-	{
-		return output.Split("> show scene\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-	}
-
-	static string Run(PlayerSession session, string commands, string scene, Action<Func<string, Type>> setup = null)
-	{
-		string output = session.Run(commands, scene, setup).Replace("\r\n", "\n");
-		Assert.DoesNotMatch("(?m)^\\[error\\]|Exception", output);
-		return output;
-	}
+	// These scenes log errors of their own ("[log] [error] ..."): only an error line fails.
+	static string Run(PlayerSession session, string commands, string scene, Action<Func<string, Type>> setup = null) =>
+		session.Checked(commands, scene, setup, logged: true);
 
 	[Fact]
 	public void IntegrationButtonsReachTheServicesAndCoinsRoundTrip()
@@ -53,7 +44,7 @@ public class TestSceneTests
 		string output = Run(session, "wait 1\ngui \"Next BlockSet\"\nwait 0.1\nshow\nshow scene\ngui \"Prev Block\"\nwait 0.1\nshow\nshow scene\n"
 			+ "gui \"Next Theme\"\nwait 0.1\nshow\nshow scene\nquit\n", "ThemeTest");
 		string[] screens = PlayerSession.Screens(output);
-		string[] scenes = SceneDumps(output);
+		string[] scenes = PlayerSession.Scenes(output);
 		Assert.All(screens, s => Assert.Contains("[scene] blocks 1 creatures 1 ", s));
 		// Set B's block 0 with the first theme's creature and its next skin item.
 		Assert.Contains("Current BlockSet : 1 / 1 | Current Block : 0 / 81 | Current Theme : 0 / 5", screens[0]);
@@ -80,7 +71,7 @@ public class TestSceneTests
 			+ "gui \"Make Happy\"\nshow scene\ngui \"Next Theme\"\ngui \"Set Quality Static\"\ngui \"Set Quality High\"\ngui \"Make Ending\"\n"
 			+ "gui \"Swap Effect\"\nwait 0.1\nshow\nshow scene\nwait 2\nshow scene\nquit\n", "CreatureTest");
 		string[] screens = PlayerSession.Screens(output);
-		string[] scenes = SceneDumps(output);
+		string[] scenes = PlayerSession.Scenes(output);
 		// Back from the first creature wraps to the last.
 		Assert.Contains("Current Creature : 5 / 5", screens[0]);
 		Assert.Matches("(?m)^Dragon\\(Clone\\) pos .* state Start \\(stopped\\)$", scenes[0]);
@@ -101,7 +92,7 @@ public class TestSceneTests
 		string output = Run(session, "wait 1\nshow\nshow scene\ngui \"Create Creature\"\ngui \"Set Static\"\nwait 1\nshow\nshow scene\n"
 			+ "gui \"Set High\"\nwait 0.1\nshow scene\ngui Clear\nwait 0.1\nshow\nquit\n", "PerformanceTest");
 		string[] screens = PlayerSession.Screens(output);
-		string[] scenes = SceneDumps(output);
+		string[] scenes = PlayerSession.Scenes(output);
 		Assert.Contains("Creatures : 50 | ", screens[0]);
 		Assert.Contains("[scene] blocks 1 creatures 50 ", screens[0]);
 		Assert.Matches("Creatures : 51 \\| \\d+\\.\\d ms, \\d+\\.\\d\\d fps", screens[1]);

@@ -2,29 +2,17 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerSession;
 
 // Theme unlocks with coins and the under-banner offers, through the player's commands.
 public class UnlockTests
 {
 	// First launch: taps through the tutorial, then the round is left to fall to its end: the first result.
 	static readonly string FirstRound = "wait 10\ntap\nwait 6\n" + string.Concat(Enumerable.Repeat("tap\nwait 0.1\n", 40)) + "wait 30\n";
-	// A later launch: the title's tap leads home, to the first theme.
-	const string Home = "wait 10\ntap\nwait 3\n";
 	const string TakeCoins = "wait 1\nclick ConfirmPopupUI/ConfirmButton\nwait 3\n";
 
-	// The engine draws from an unseeded Random (ring angles, the offer on the strip); the test seeds it
-	// through the engine's own InitState so each run is the same.
-	static string Run(PlayerSession session, string commands, int seed = 7)
-	{
-		string output = session.Run(commands + "quit\n", "Loader", find => PlayerSession.Call(find, "UnityEngine.Random", "InitState", seed));
-		Assert.DoesNotContain("[error]", output);
-		return output.Replace("\r\n", "\n");
-	}
-
-	static int Coins(string screen)
-	{
-		return int.Parse(Regex.Match(screen, "currentCoin: \"(\\d+)\"").Groups[1].Value);
-	}
+	// The engine draws from an unseeded Random (ring angles, the offer on the strip); seeded, each run is the same.
+	static string Run(PlayerSession session, string commands, int seed = 7) => session.Checked(commands + "quit\n", setup: Seeded(seed));
 
 	static string Popup(int coins)
 	{
