@@ -6,19 +6,17 @@ public class LaunchTests
 	public void FirstLaunchShowsTitleThenTapStartsTutorial()
 	{
 		using PlayerSession session = new PlayerSession();
-		string output = session.Run("wait 10\nshow\ntap\nwait 2\nshow\nwait 3\nshow\nquit\n");
-		Assert.DoesNotContain("[error]", output);
-		Assert.DoesNotContain("Exception", output);
+		string output = session.Checked("wait 10\nshow\ntap\nwait 2\nshow\nwait 3\nshow\nquit\n");
 		// Launch: a first run has no save to load; services start, the play dates are saved, then the
 		// quality is applied before the title shows.
-		string launch = output.Replace("\r\n", "\n").Split("> show\n")[0];
+		string launch = output.Split("> show\n")[0];
 		Assert.DoesNotContain("[Data Manager] Loading Player Data", launch);
 		string[] lines = { "[log] [SystemInfo] Language : ", "[tenjin] connect", "[store] initialised ", "[social] signed in ",
 			"[log] [GameController] elapsed time since last session : ", "[log] [Data Manager] Player Data Saved.",
 			"[log] [Quality] Quality Setted to : ", "[log] [Quality] Resolution Setted to " };
 		Assert.All(lines, line => Assert.Contains(line, launch));
 		Assert.True(launch.IndexOf(lines[5]) < launch.IndexOf(lines[6]));
-		string[] screens = PlayerSession.Screens(output.Replace("\r\n", "\n"));
+		string[] screens = PlayerSession.Screens(output);
 		Assert.Equal(3, screens.Length);
 		Assert.Contains("[panel] TitleUI\n", screens[0]);
 		Assert.DoesNotContain("[panel] TutorialUI\n", screens[0]);
