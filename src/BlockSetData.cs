@@ -35,13 +35,13 @@ public class BlockSetData : ScriptableObject {
 	
 	/// <summary>
 	/// Hands out prefabs in order; after the last it wraps to index 1, so the first prefab is used
-	/// only once per reset.
+	/// only once per reset (a set of one prefab wraps to it).
 	/// </summary>
 	public Block GetNextBlock() {
 		GameObject go = GameObject.Instantiate(blockSetPrefabs[index]) as GameObject;
 		index++;
 		// An empty array throws on the first instantiate before this check.
-		if(index==blockSetPrefabs.Length) index = 1;
+		if(index==blockSetPrefabs.Length) index = blockSetPrefabs.Length > 1 ? 1 : 0;
 		return go.GetComponent<Block>();
 	}
 	

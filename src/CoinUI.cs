@@ -85,9 +85,9 @@ public class CoinUI : UIComponent
 	IEnumerator AnimateCurrentCoin(int targetValue)
 	{
 		int current = CurrentCoinInt;
-		// Counts up one per frame step, so a reward of 100 takes about 2 seconds; a zero or
-		// negative amount skips the loop.
-		for(int i = current; i < targetValue; i++)
+		// Counts up one per frame step to the target itself, so a reward of 100 takes about 2
+		// seconds; a negative amount skips the loop.
+		for(int i = current; i <= targetValue; i++)
 		{
 			currentCoin.text = i.ToString();
 			yield return new WaitForSeconds(0.02f);
@@ -101,8 +101,7 @@ public class CoinUI : UIComponent
 		receivedCoinCanvasGroup.alpha = 1;
 		receivedCoin.text = coinAmount.ToString();
 
-		// Both callbacks fire after 2s, so the label is hidden at the moment the count tween
-		// starts and the reward count-down is not seen.
+		// The count starts after 2s and the label is hidden 1s later, as the count tweens finish.
 		DelayedCaller.DelayedCall(this, 2f, ()=>
 		{
 			soundEffector.PlaySound("Coins");	
@@ -111,7 +110,7 @@ public class CoinUI : UIComponent
 			DOTween.To(()=> CurrentCoinInt, x=> CurrentCoinInt = x, CurrentCoinInt + coinAmount, 1);
 			DOTween.To(()=> ReceivedCoinInt, x=> ReceivedCoinInt = x, 0, 1);
 		});
-		DelayedCaller.DelayedCall(this, 2f, ()=>
+		DelayedCaller.DelayedCall(this, 3f, ()=>
 		{
 			receivedCoinCanvasGroup.alpha = 0;
 		});

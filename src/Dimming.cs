@@ -13,8 +13,10 @@ public class Dimming : MonoBehaviour {
 	
 	public void Show()
 	{
-		// Activating first lets the fade to 0.7 run and the image block input behind it.
+		// Activating first lets the fade to 0.7 run and the image block input behind it; a hide
+		// still fading is killed so its end does not deactivate the shown dimming.
 		gameObject.SetActive(true);
+		GetComponent<Image>().DOKill();
 		GetComponent<Image>().DOFade(0.7f, 0.3f);
 	}
 

@@ -181,6 +181,9 @@ public class DoShowResult : Command {
 				// Reset even for no-ads players so the cycle keeps counting from zero.
 				dataManager.playerData.adsCount = 0;
 			}
+		} else if (dataManager.playerData.adsCount >= 3) {
+			// Offline the cycle restarts as well, so the next results offer ads again.
+			dataManager.playerData.adsCount = 0;
 		}
 		// Reached only when the coroutine runs to the end; until then input stays blocked.
 		ui.DisBlock ();

@@ -402,8 +402,8 @@ public class GameController : MonoBehaviour
             elapsedRotationAfterFit = 0f;
             // The previous fall-speed tween is killed so tweens from consecutive combo changes
             // don't fight over the value.
-            DOTween.Kill(backGround.fallSpeed);
-            DOTween.To(() => backGround.fallSpeed, x => backGround.fallSpeed = x, FitLevel / -10f, 0.5f).SetEase(Ease.Linear);
+            DOTween.Kill(backGround);
+            DOTween.To(() => backGround.fallSpeed, x => backGround.fallSpeed = x, FitLevel / -10f, 0.5f).SetEase(Ease.Linear).SetTarget(backGround);
             // Particle blower only runs above a combo of 7 and scales with FitLevel, e.g. level 10
             // gives gravity -0.5 and 80 particles.
             if (fitCombo > 7)

@@ -27,7 +27,6 @@ public class OnPlayerDataLoaded : Command
         if (!dataManager.playerData.languageChangedByUser)
         {
             SystemLanguage systemLanguage = Application.systemLanguage;
-            systemLanguage = SystemLanguage.ChineseSimplified;
 
             switch (systemLanguage)
             {

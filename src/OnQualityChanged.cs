@@ -5,7 +5,7 @@ using GaldaBex.MVC;
 
 /// <summary>
 /// Applies the quality level's resolution and effects. The first run records the native screen
-/// size, which later runs scale from.
+/// size, which later runs scale from, and picks the quality from the processor.
 /// </summary>
 public class OnQualityChanged : Command
 {
@@ -19,20 +19,18 @@ public class OnQualityChanged : Command
     public override void Execute(eDriven.Core.Events.Event evt)
     {
         // The native size is captured only once, so later resolution changes are not taken as the
-        // native size.
+        // native size; the processor picks the quality then too, so a later choice is kept.
         if (originWidth == 0)
         {
             originWidth = Screen.width;
             originHeight = Screen.height;
+
+            if (SystemInfo.processorFrequency <= 1600)
+                dataManager.playerData.quality = GameQuality.Lower;
+
+            if (SystemInfo.processorFrequency > 1600)
+                dataManager.playerData.quality = GameQuality.Medium;
         }
-
-
-
-        if (SystemInfo.processorFrequency <= 1600)
-            dataManager.playerData.quality = GameQuality.Lower;
-
-        if (SystemInfo.processorFrequency > 1600)
-            dataManager.playerData.quality = GameQuality.Medium;
 
 
         Debug.Log("[Quality] Quality Setted to : " + dataManager.playerData.quality);

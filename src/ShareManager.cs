@@ -28,7 +28,7 @@ public class ShareManager : MonoBehaviour {
         // EXTRA_SUBJECT subject
         intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_SUBJECT"), string.Empty);
 
-        intentObject.Call<AndroidJavaObject> ("setType", "image/jpeg");
+        intentObject.Call<AndroidJavaObject> ("setType", "image/png");
 
         AndroidJavaClass unityClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unityClass.GetStatic<AndroidJavaObject> ("currentActivity");
@@ -53,6 +53,7 @@ public class ShareManager : MonoBehaviour {
         ss.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
         ss.Apply ();
         byte[] byteArray = ss.EncodeToPNG ();
+        Destroy (ss);
         string path = Path.Combine (Application.persistentDataPath, "Fit.png");
         File.WriteAllBytes (path, byteArray);
         
@@ -73,7 +74,7 @@ public class ShareManager : MonoBehaviour {
         // EXTRA_SUBJECT subject
         intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_SUBJECT"), string.Empty);
 
-        intentObject.Call<AndroidJavaObject> ("setType", "image/jpeg");
+        intentObject.Call<AndroidJavaObject> ("setType", "image/png");
 
         AndroidJavaClass unityClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unityClass.GetStatic<AndroidJavaObject> ("currentActivity");

@@ -201,14 +201,15 @@ public class SocialManager : MonoBehaviour
                         {
                             Debug.LogError("[GPGSManager] Load game failed.");
                         }
+
+                        OnGameLoaded();
                     });
                 }
                 else
                 {
                     Debug.LogError("[GPGSManager] opening save file has failed.");
+                    OnGameLoaded();
                 }
-
-                OnGameLoaded();
             });
     }
 
@@ -250,14 +251,15 @@ public class SocialManager : MonoBehaviour
                                 {
                                     Debug.LogError("[GPGSManager] Save game failed.");
                                 }
+
+                                OnGameSaved();
                             });
                     }
                     else
                     {
                         Debug.LogError("[GPGSManager] opening save file has failed.");
+                        OnGameSaved();
                     }
-
-                    OnGameSaved();
                 });
     }
 

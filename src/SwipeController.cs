@@ -138,7 +138,11 @@ public class SwipeController : MonoBehaviour
 			float snapX = (float)(defaultBlockHolder.CurrentIndex * -2.5f);
 			acceleration = 0;
 			KillTweener();
-			tweener = DOTween.To(() => { return defaultBlockHolder.X; }, x => defaultBlockHolder.X = x, snapX, 0.2f).SetEase(Ease.InOutSine);
+			isMoving = true;
+			tweener = DOTween.To(() => { return defaultBlockHolder.X; }, x => defaultBlockHolder.X = x, snapX, 0.2f).SetEase(Ease.InOutSine).OnComplete(() =>
+			{
+				isMoving = false;
+			});
 		}
 	}
 

@@ -21,16 +21,16 @@ public class ThemeTest : MonoBehaviour {
         // the beginning.
         blockSetData = dataManager.blockSetDatas[0];
         blockSetData.Reset();
-        dataManager.themeDatas[themeIndex].BlockSkin.Reset();
 
-        CreateBlock();
-        backGround.ApplyTheme(dataManager.themeDatas[themeIndex]);
-
-        // Marks every theme available for this preview.
+        // Marks every theme available for this preview, before the first block takes its skin.
         foreach(ThemeData themeData in dataManager.themeDatas)
         {
             themeData.isAvailable = true;
         }
+        dataManager.themeDatas[themeIndex].BlockSkin.Reset();
+
+        CreateBlock();
+        backGround.ApplyTheme(dataManager.themeDatas[themeIndex]);
     }
 
     private void OnGUI()

@@ -30,7 +30,7 @@ public class UIComponent : MonoBehaviour
 		}
 	}
 
-	public void DispatchEvent(Event evt)
+	public void DispatchEvent(eDriven.Core.Events.Event evt)
 	{
 		CommandManager.DispatchEvent(evt);
 	}

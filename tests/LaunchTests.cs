@@ -22,6 +22,7 @@ public class LaunchTests
 		Assert.DoesNotContain("[panel] TutorialUI\n", screens[0]);
 		Assert.Contains("[panel] TutorialUI\n", screens[1]);
 		Assert.DoesNotContain("[panel] TitleUI\n", screens[1]);
+		// In the device's language (English), as no language was chosen by hand.
 		string text = PlayerSession.DataText("MakeBiggerPlanet");
 		Assert.False(string.IsNullOrEmpty(text));
 		Assert.Contains(": \"" + text.Replace("\n", "\\n") + "\"", screens[1]);

@@ -126,7 +126,7 @@ public sealed class PlayerSession : IDisposable
 	}
 
 	// The text table's entry in the data the game ships (src/Data), in the language a first launch picks.
-	public static string DataText(string entry, string language = "ChineseSimplified")
+	public static string DataText(string entry, string language = "English")
 	{
 		string file = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Data"), "GameText.json").Single();
 		using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));

@@ -142,6 +142,17 @@ public class ResultTests
 	}
 
 	[Fact]
+	public void AnOfflineThirdResultStillRestartsTheAdsCycle()
+	{
+		using PlayerSession session = new PlayerSession();
+		string output = Play(session, Tutorial + Replay + CloseWatchAd + "network off\n" + Replay + "network on\n" + Replay + Replay
+			+ "show\nquit\n");
+		// The third result is offline: no forced ad, but the count starts over, so the fifth offers coins again.
+		Assert.Equal(5, Count(output, "[audio] ShowResult"));
+		Assert.Contains("[panel] WatchAdUI", PlayerSession.Screens(output)[0]);
+	}
+
+	[Fact]
 	public void LeaderboardGetsEachScoreAndScoreButtonShowsIt()
 	{
 		using PlayerSession session = new PlayerSession();

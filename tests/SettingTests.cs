@@ -16,10 +16,10 @@ public class SettingTests
 		return output.Substring(a, output.IndexOf("> " + to + "\n", a + 1) - a);
 	}
 
-	static string T(string entry, string language = "ChineseSimplified") => PlayerSession.DataText(entry, language);
+	static string T(string entry, string language = "English") => PlayerSession.DataText(entry, language);
 
 	// A settings label: name, then the state in the pink tag.
-	static string Label(string name, string state, string language = "ChineseSimplified") =>
+	static string Label(string name, string state, string language = "English") =>
 		"\"" + T(name, language) + "<b><color=#ff5d8f> " + T(state, language) + "\"";
 
 	static string Panel(string screen, string name)
@@ -62,27 +62,29 @@ public class SettingTests
 	public void LanguageListMarksTheCurrentOneAndAChoiceChangesEveryTextAtOnceAndIsKept()
 	{
 		using PlayerSession session = Tutored();
-		string output = Run(session, Home + "click settingButton\nwait 1\nclick languageButton\nwait 1\nshow\nclick English\nshow\n"
+		string output = Run(session, Home + "click settingButton\nwait 1\nclick languageButton\nwait 1\nshow\nclick ChineseSimplified\nshow\n"
 			+ "click CloseButton\nwait 1\nshow\nquit\n");
 		string[] screens = PlayerSession.Screens(output);
 		Assert.DoesNotContain("[panel] SettingUI", screens[0]);
+		// Never chosen by hand, the language is the device's: English.
 		Assert.Contains("text Setting: \"" + T("Setting") + "\"", Panel(screens[0], "LanguageUI"));
-		Assert.Contains("  image ChineseSimplified #ff5d8f\n  button ChineseSimplified\n", screens[0]);
-		Assert.DoesNotContain("image English", screens[0]);
-		// In the frame of the click the list, home and the strip speak English.
-		Assert.Contains("  image English #ff5d8f\n  button English\n", screens[1]);
-		Assert.DoesNotContain("image ChineseSimplified", screens[1]);
+		Assert.Contains("  image English #ff5d8f\n  button English\n", screens[0]);
+		Assert.DoesNotContain("image ChineseSimplified", screens[0]);
+		// In the frame of the click the list, home and the strip speak Simplified Chinese.
+		Assert.Contains("  image ChineseSimplified #ff5d8f\n  button ChineseSimplified\n", screens[1]);
+		Assert.DoesNotContain("image English", screens[1]);
+		string texts = string.Join("\n", screens[1].Split('\n').Where(l => l.StartsWith("  text ")).Select(l => l.Substring(l.IndexOf(": \""))));
 		foreach (string entry in new[] { "Setting", "Language", "Challenge" })
 		{
-			Assert.Contains(T(entry, "English"), screens[1]);
-			Assert.DoesNotContain(T(entry), screens[1]);
+			Assert.Contains(T(entry, "ChineseSimplified"), texts);
+			Assert.DoesNotContain(T(entry), texts);
 		}
 		Assert.DoesNotContain("[panel] LanguageUI", screens[2]);
-		Assert.Contains(Label("Language", "LanguageText", "English"), screens[2]);
+		Assert.Contains(Label("Language", "LanguageText", "ChineseSimplified"), screens[2]);
 
-		// Chosen by the player, it outlasts the launch's Simplified Chinese.
+		// Chosen by the player, it outlasts the launch's system language.
 		screens = PlayerSession.Screens(Run(session, Home + "show\nquit\n"));
-		Assert.Contains("\"" + T("Challenge", "English") + "\"", screens[0]);
+		Assert.Contains("\"" + T("Challenge", "ChineseSimplified") + "\"", screens[0]);
 	}
 
 	[Fact]

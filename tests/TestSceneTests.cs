@@ -50,11 +50,11 @@ public class TestSceneTests
 		Assert.Contains("Current BlockSet : 1 / 1 | Current Block : 0 / 81 | Current Theme : 0 / 5", screens[0]);
 		Assert.Contains("RingSquareB(Clone)/Bunny(Clone) ", scenes[0]);
 		Assert.Contains("RingSquareB(Clone)/OuterBlock pos ", scenes[0]);
-		Assert.Contains(" texture BunnyDay1Outer\n", scenes[0]);
+		Assert.Contains(" texture BunnyDay2Outer\n", scenes[0]);
 		// Back from block 0 wraps to the last block; the skin steps on.
 		Assert.Contains("Current Block : 81 / 81", screens[1]);
 		Assert.Contains("RingHexB(Clone)/OuterBlock pos ", scenes[1]);
-		Assert.Contains(" texture BunnyDay2Outer\n", scenes[1]);
+		Assert.Contains(" texture BunnyDay3Outer\n", scenes[1]);
 		// The next theme restarts its skins and brings its creature; the block index wraps to 0.
 		Assert.Contains("Current BlockSet : 1 / 1 | Current Block : 0 / 81 | Current Theme : 1 / 5", screens[2]);
 		Assert.Contains("RingSquareB(Clone)/Cat(Clone) ", scenes[2]);

@@ -30,6 +30,7 @@ namespace GaldaBex.Components
             if (_myRenderer == null)
             {
                 enabled = false;
+                return;
             }
 
             UpdateTexture();
@@ -72,7 +73,7 @@ namespace GaldaBex.Components
 
             counter++;
 
-            if (counter >= _uvTieX * _uvTieY - 4 && !isLoop)
+            if (counter >= _uvTieX * _uvTieY && !isLoop)
             {
                 StopAnimation();
             }
