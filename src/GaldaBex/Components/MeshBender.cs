@@ -109,11 +109,14 @@ namespace GaldaBex.Components
             {
                 originMesh = GetComponent<MeshFilter>().sharedMesh;
             }
-            // A fresh copy on every enable keeps the source mesh unchanged; the copy keeps its
-            // name.
-            Mesh mesh = Instantiate(originMesh) as Mesh;
-            mesh.name = originMesh.name;
-            gameObject.GetComponent<MeshFilter>().mesh = mesh;
+            // A copy keeps the source mesh unchanged; it is made while the filter still holds
+            // originMesh, so a later enable reuses it, and the copy keeps its name.
+            if (GetComponent<MeshFilter>().sharedMesh == originMesh)
+            {
+                Mesh mesh = Instantiate(originMesh) as Mesh;
+                mesh.name = originMesh.name;
+                gameObject.GetComponent<MeshFilter>().mesh = mesh;
+            }
         }
     }
 }
